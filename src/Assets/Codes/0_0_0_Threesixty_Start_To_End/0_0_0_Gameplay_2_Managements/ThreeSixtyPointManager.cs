@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ThreeSixty {
+
+	public class ThreeSixtyPointManager : MonoBehaviour {
+
+		public static ThreeSixtyPointManager Instance;
+
+		public ObjectPooler pointPool;
+		public ObjectPooler starPool;
+		public ObjectPooler rocketPool;
+		private int maxCollectable = 4;
+		private int currentCollectable;
+		private int maxStar = 1;
+		private int currentStar;
+		public Transform[] pointTransforms;
+		public List<Transform> activeCollectableList = new List<Transform>();
+
+		private void Awake() {
+			if (Instance == null) {
+				Instance = this;
+			}
+		}
+
+		private void Start() {
+			for (int i = 0; i < pointTransforms.Length; i++) {
+				activeCollectableList.Add(pointTransforms[i]);
+			}
+		}
+
+		void Update() {
+			if (!GlobalData.isInGamePlay || GlobalData.isInGameOver) {
+				return;
+			}
+			if (IsToActiveCollectable()) {
+				GameObject tempGo = null;
+				if (ThreeSixtyRocketManager.Instance.IsToShowRocketMode()) {
+					tempGo = rocketPool.PoolFirstPrefab();
+				}
+				else if (IsToActiveStar()) {
+					tempGo = starPool.PoolFirstPrefab();
+				}
+				else if (!LevelManager.IsInHardLevel && !LevelManager.IsInMediumLevel && !ThreeSixtyPlayer.Instance.isDead) {
+					tempGo = pointPool.PoolFirstPrefab();
+				}
+				if (tempGo != null) {
+					ActivePoint(tempGo);
+				}
+			}
+		}
+
+		bool IsToActiveCollectable() {
+			return currentCollectable < maxCollectable;
+		}
+
+		bool IsToActiveStar( ) {
+			return currentStar < maxStar;
+		}
+
+		public void ActivePoint(GameObject g) {
+			int index = Random.Range(0, activeCollectableList.Count);
+			Transform activeTransform = activeCollectableList[index];
+			g.transform.position = activeTransform.position;
+			ThreeSixtyPoint p = g.GetComponent<ThreeSixtyPoint>();
+			ThreeSixtyStar s = g.GetComponent<ThreeSixtyStar>();
+			ThreeSixtyRocket r = g.GetComponent<ThreeSixtyRocket>();
+			if (p != null) {
+				p.pointTransform = activeTransform;
+				p.pointSpriteRenderer.color = ColorManager.GetRandomGamePlayElementColor();
+			}
+			else if (r != null) {
+				r.rocketTransform = activeTransform;
+				ThreeSixtyRocketManager.Instance.currentRocketMode++;
+			}
+			else if (s != null) {
+				currentStar++;
+				s.starTransform = activeTransform;
+				s.boxCollider2D.enabled = true;
+			}
+			activeCollectableList.Remove(activeTransform);
+			g.SetActive(true);
+			currentCollectable++;
+		}
+
+		public void DeactivePoint(ThreeSixtyPoint point) {
+			if (point != null) {
+				currentCollectable--;
+				point.ShowEffect();
+				activeCollectableList.Add(point.pointTransform);
+			}
+		}
+
+		public void DeactiveStar(ThreeSixtyStar star) {
+			if (star != null) {
+				currentCollectable--;
+				currentStar--;
+				star.ShowEffect();
+				activeCollectableList.Add(star.starTransform);
+			}
+		}
+
+		public void DeactiveRocket(ThreeSixtyRocket rocket) {
+			if (rocket != null) {
+				currentCollectable--;
+				ThreeSixtyRocketManager.Instance.currentRocketMode--;
+				rocket.gameObject.SetActive(false);
+				activeCollectableList.Add(rocket.rocketTransform);
+			}
+		}
+	}
+}

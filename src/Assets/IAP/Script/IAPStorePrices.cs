@@ -1,0 +1,54 @@
+public class IAPStorePrices
+{
+	public const int CHARACTER_0 = 50;
+	public const int CHARACTER_1 = 50;
+	public const int CHARACTER_2 = 50;
+	public const int CHARACTER_3 = 50;
+	public const int CHARACTER_4 = 50;
+	public const int CHARACTER_5 = 50;
+	public const int CHARACTER_6 = 100;
+	public const int CHARACTER_7 = 100;
+	public const int CHARACTER_8 = 100;
+	public const int CHARACTER_9 = 100;
+	public const int CHARACTER_10 = 100;
+	public const int CHARACTER_11 = 100;
+	public const int CHARACTER_12 = 200;
+	public const int CHARACTER_13 = 200;
+	public const int CHARACTER_14 = 200;
+	public const int CHARACTER_15 = 200;
+	public const int CHARACTER_16 = 200;
+	public const int CHARACTER_17 = 200;
+	public const int CHARACTER_18 = 500;
+	public const int CHARACTER_19 = 500;
+	public const int CHARACTER_20 = 500;
+	public const int CHARACTER_21 = 500;
+	public const int CHARACTER_22 = 500;
+	public const int CHARACTER_23 = 500;
+	public const int CHARACTER_24 = 1000;
+	public const int CHARACTER_25 = 1000;
+	public const int CHARACTER_26 = 1000;
+	public const int CHARACTER_27 = 1000;
+	public const int CHARACTER_28 = 1000;
+	public const int CHARACTER_29 = 1000;
+
+	public const int CHARACTER_100 = 99999;
+	public const int CHARACTER_101 = 99999;
+	public const int CHARACTER_102 = 99999;
+	public const int CHARACTER_103 = 99999;
+	public const int CHARACTER_104 = 99999;
+	public const int CHARACTER_105 = 99999;
+	public const int CHARACTER_106 = 99999;
+	public const int CHARACTER_107 = 99999;
+	public const int CHARACTER_108 = 99999;
+	public const int CHARACTER_109 = 99999;
+	public const int CHARACTER_110 = 99999;
+	public const int CHARACTER_111 = 99999;
+	public const int CHARACTER_112 = 99999;
+	public const int CHARACTER_113 = 99999;
+	public const int CHARACTER_114 = 99999;
+	public const int CHARACTER_115 = 99999;
+	public const int CHARACTER_116 = 99999;
+	public const int CHARACTER_117 = 99999;
+	public const int CHARACTER_118 = 99999;
+	public const int CHARACTER_119 = 99999;
+}

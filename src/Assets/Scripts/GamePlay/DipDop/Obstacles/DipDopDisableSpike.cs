@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DipDopDisableSpike : MonoBehaviour
+{
+    public GameObject spike;
+    
+    public void DisableSpikes()
+    {
+        spike.SetActive(false);
+    }
+}

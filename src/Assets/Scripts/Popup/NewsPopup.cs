@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NewsPopup : MonoBehaviour
+{
+    public Text titleText;
+    public Text descriptionText;
+
+    public void SetText(string title, string description)
+    {
+        if (titleText != null)
+        {
+            titleText.text = title;
+        }
+
+        if (descriptionText != null)
+        {
+            descriptionText.text = description;
+        }
+    }
+}

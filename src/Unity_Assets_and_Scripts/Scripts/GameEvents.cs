@@ -1,0 +1,55 @@
+using System;
+
+public class GameEvents
+{
+    public static Action OnVideoAdWatch = delegate { };
+    public static Action OnInterstitialAdWatch = delegate { };
+    public static Action OnRevivalOffered = delegate { };
+    public static Action<MenuButtonType> OnButtonPressed = delegate { };
+    public static Action<ItemInfo> OnCharacterPurchasedWithVideo = delegate { };
+    public static Action OnCurrencyIncreasedInGamePlay = delegate { };
+    public static Action OnNotEnoughCurrency = delegate { };
+    public static Action OnFortuneWheelSpin = delegate { };
+    public static Action OnFreeGiftOffered = delegate { };
+    public static Action OnFreeGiftRedeemed = delegate { };
+    public static Action OnWatchFreeVideo = delegate { };
+    public static Action OnGamePlay = delegate { };
+    public static Action OnGameOver = delegate { };
+    public static Action OnTutorial = delegate { };
+    public static Action OnRevival = delegate { };
+    public static Action OnGameModeSwitched = delegate { };
+    public static Action OnModeChangeStart = delegate { };
+    public static Action OnActiveGift = delegate { };
+    public static Action OnInactiveGift = delegate { };
+    public static Action OnSkipLevelButtonShow = delegate { };
+    public static Action OnLanguageChanged = delegate { };
+    public static Action<LevelInfo> OnLevelStart = delegate { };
+    public static Action<LevelInfo> OnLevelButtonPressed = delegate { };
+    public static Action<LevelInfo> OnLevelReplayAfterCompletion = delegate { };
+    public static Action OnSkipLevelPressed = delegate { };
+    public static Action OnPlayButtonPressed = delegate { };
+    public static Action OnItemSelect = delegate { };
+    public static Action OnItemPurchased = delegate { };
+    public static Action OnSceneLoadStarted = delegate { };
+    public static Action OnSceneLoadFinished = delegate { };
+    public static Action OnBackButtonPressedInTutorial = delegate { };
+    public static Action OnNotificationPopupOpen = delegate { };
+    public static Action OnNotificationPopupClose = delegate { };
+    public static Action OnPauseBackButtonPressed = delegate { };
+    public static Action OnRevivalAccepted = delegate { };
+    public static Action OnRevivalDeclined = delegate { };
+    public static Action OnApplicationExit = delegate { };
+    public static Action<RateType> OnRateOffered = delegate { };
+    public static Action<RateType> OnRateDone = delegate { };
+    public static Action<LevelInfo> OnReplayLevelButtonPressed = delegate { };
+    public static Action OnScoreIncreased = delegate { };
+    public static Action OnHighScoreAchieved = delegate { };
+    public static Action OnFXToggled = delegate { };
+    public static Action OnMusicToggled = delegate { };
+    public static Action<SoundManager.BACKGROUND_TRACK> OnBackgroundTrackChanged = delegate { };
+    public static Action PlaySuspenseSound = delegate { };
+    public static Action StopSuspenseSound = delegate { };
+    public static Action OnSettingsPanelOpen = delegate { };
+    public static Action OnSettingsPanelClose = delegate { };
+    public static Action OnVibrationToggled = delegate { };
+}

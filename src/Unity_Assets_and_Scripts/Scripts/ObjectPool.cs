@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ObjectPool
+{
+    public static void PreloadObjects(int totalPreloadObjects, GameObject prefab, Transform parent, List<GameObject> list)
+    {
+        for (int i = 0; i < totalPreloadObjects; i++)
+        {
+            Create(prefab, parent, list);
+        }
+    }
+
+    public static void PreloadObjects<T>(int totalPreloadObjects, GameObject prefab, Transform parent, List<T> list)
+    {
+        for (int i = 0; i < totalPreloadObjects; i++)
+        {
+            Create(prefab, parent, list);
+        }
+    }
+
+    #region generic pooler
+    static T Create<T>(GameObject prefab, Transform parent, List<T> list)
+    {
+        // Create a new Object
+        GameObject temp = UnityEngine.Object.Instantiate(prefab, parent);
+        temp.name = prefab.name;
+        temp.SetActive(false);
+
+        // add the object to the list
+        T variable = temp.GetComponent<T>();
+        list.Add(variable);
+
+        return variable;
+    }
+
+    public static T GetObject<T>(GameObject prefab, Transform parent, List<T> list)
+    {
+        for (int i = 0; i < list.Count; i++)
+        {
+            GameObject obj = list[i] as GameObject;
+            if (obj == null)
+            {
+                Component component = list[i] as Component;
+                if (component != null) { obj = component.gameObject; }
+            }
+            if (obj != null && obj.activeSelf == false)
+            {
+                return list[i];
+            }
+        }
+
+        return Create(prefab, parent, list);
+    }
+    #endregion
+
+    #region gameobject object pooler
+
+    static GameObject Create(GameObject prefab, Transform parent, List<GameObject> list)
+    {
+        GameObject temp = GameObject.Instantiate(prefab);
+        temp.name = prefab.name;
+        temp.transform.SetParent(parent);
+        temp.SetActive(false);
+
+        list.Add(temp);
+
+        return temp;
+    }
+
+    public static GameObject GetObject(GameObject prefab, Transform parent, List<GameObject> list)
+    {
+        int count = list.Count;
+        for (int i = 0; i < count; i++)
+        {
+            if (list[i].activeSelf == false)
+            {
+                return list[i];
+            }
+        }
+
+        return Create(prefab, parent, list);
+    }
+    #endregion
+}
