@@ -1,0 +1,9 @@
+// Scene Scenes.LineVsBall in code: what the Unity scene file would hold.
+using UnityEngine;
+
+public static class LineVsBallScene
+{
+    public static void Build()
+    {
+    }
+}

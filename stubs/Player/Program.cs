@@ -1,0 +1,100 @@
+// Stand-in for the Unity player: registers the scenes of src/Scenes as the build list (in `Scenes` order), loads
+// scene 0, runs frames of 1/60 s of simulated time and turns the commands read from standard input into input.
+// Usage: Player [--data FOLDER]   (FOLDER keeps PlayerPrefs between runs)
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+static class Program
+{
+    static readonly Vector2 Centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+
+    static int Main(string[] args)
+    {
+        int dataIndex = Array.IndexOf(args, "--data");
+        if (dataIndex >= 0 && dataIndex + 1 < args.Length) EngineHost.SetDataPath(System.IO.Path.GetFullPath(args[dataIndex + 1]));
+        EngineHost.SetBuildList(Enum.GetValues(typeof(Scenes)).Cast<Scenes>().Select(scene =>
+        {
+            Type type = typeof(Scenes).Assembly.GetType(scene + "Scene") ?? throw new Exception("No scene class " + scene + "Scene in src/Scenes");
+            return (scene.ToString(), (Action)Delegate.CreateDelegate(typeof(Action), type.GetMethod("Build")));
+        }));
+        EngineHost.Start(0);
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (p[0] == "quit") break;
+            try { Run(p); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                Console.WriteLine("? " + e.Message);
+            }
+        }
+        EngineHost.Quit();
+        return 0;
+    }
+
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static Vector2 At(string[] p, int i) => p.Length > i + 1 ? new Vector2(F(p[i]), F(p[i + 1])) : Centre;
+
+    static void Run(string[] p)
+    {
+        switch (p[0])
+        {
+            case "show": Show(); break;
+            case "wait": EngineHost.Run(F(p[1])); break;
+            case "click": Click(string.Join(" ", p.Skip(1))); break;
+            case "tap":
+                EngineHost.PointerDown(At(p, 1));
+                EngineHost.Frame();
+                EngineHost.PointerUp(At(p, 1));
+                EngineHost.Frame();
+                break;
+            case "hold":
+                EngineHost.PointerDown(At(p, 2));
+                EngineHost.Run(F(p[1]));
+                EngineHost.PointerUp(At(p, 2));
+                EngineHost.Frame();
+                break;
+            case "key":
+                var key = (KeyCode)Enum.Parse(typeof(KeyCode), p[1], true);
+                EngineHost.KeyDown(key);
+                EngineHost.Frame();
+                EngineHost.KeyUp(key);
+                EngineHost.Frame();
+                break;
+            default: Console.WriteLine("? unknown command " + p[0]); break;
+        }
+    }
+
+    static void Show()
+    {
+        Console.WriteLine("scene: " + (Scenes)EngineHost.ActiveScene);
+        var buttons = new System.Collections.Generic.List<string>();
+        foreach (GameObject root in EngineHost.GameObjects.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList())
+            foreach (Component c in root.GetComponentsInChildren<Component>())
+            {
+                string text = c is Text t && t.enabled ? t.text : c is TMPro.TMP_Text m && m.enabled ? m.text : c is TextMesh tm ? tm.text : null;
+                if (!string.IsNullOrWhiteSpace(text)) Console.WriteLine("text: " + text.Replace("\n", " / "));
+                if (c is Button b && b.enabled) buttons.Add(b.name + (b.interactable ? "" : " (off)"));
+            }
+        Console.WriteLine("buttons: " + string.Join(", ", buttons));
+    }
+
+    static void Click(string name)
+    {
+        Button button = EngineHost.GameObjects.Where(g => g.activeInHierarchy)
+            .Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.enabled && (b.name == name || Path(b.transform).EndsWith("/" + name)));
+        if (button == null) { Console.WriteLine("? no active button " + name); return; }
+        UIHost.Click(button.gameObject);
+        EngineHost.Frame();
+    }
+
+    static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+}
