@@ -79,15 +79,16 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         public float speed = 1;
         public static int StringToHash(string name) => name.GetHashCode();
-        public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
+        public void ResetTrigger(string name) => parameters.Remove(StringToHash(name));
+        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+        public void SetBool(int id, bool value) => parameters[id] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b;
+        public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
+        public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
         public void Play(string stateName) { }
     }
 

@@ -430,7 +430,7 @@ void OnRateDone (RateType rateType)
     CustomEvent customEvent = new CustomEvent (CustomEventType.UsedRate);
     customEvent.Scene = Navigation.GetCurrentScene ();
 
-    if (Navigation.GetCurrentScene () != Scenes.Game)
+    if (!Navigation.IsInGameScene ())
     {
         customEvent.Mode = GameModeManager.CURRENT_GAME_MODE;
         customEvent.LevelType = GetLevelType();
@@ -612,6 +612,16 @@ public static void SendCustomEvent (CustomEventType customEventType)
     CustomEvent customEvent = new CustomEvent (customEventType);
 
     Tracker.SendEvent (customEvent.GetEventName ());
+}
+
+public static void ReportEvent (string eventName)
+{
+    Tracker.SendEvent (eventName);
+}
+
+public static void ReportGameModePlay ()
+{
+    ReportEvent (GameModeManager.GetCurrentGameModeName () + "_played");
 }
 
 private LevelType GetLevelType()

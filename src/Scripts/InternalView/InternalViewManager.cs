@@ -80,7 +80,7 @@ public class InternalViewManager : MonoBehaviour
 		gameOverView.isGameOverViewOpen = true;
 		gameOverView.gameObject.SetActive(true);
 
-		if (GameManager.GamePlayType == GamePlayType.Level)
+		if (GameManager.GamePlayType == GAMEPLAY_TYPE.LEVEL)
 		{
 			CrossPromotion.ShowIcon();
 		}

@@ -176,7 +176,7 @@ public class LineVsBlocksPlayerController : MonoBehaviour
             }
         }
 
-        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITY)
+        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE)
         {
             if (snake.head != null)
             {
@@ -199,7 +199,7 @@ public class LineVsBlocksPlayerController : MonoBehaviour
 
     public void ReturnToSide()
     {
-        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITY ||
+        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE ||
             LevelManager.IsInMediumLevel)
         {
             if (!timerSetForWarning)
@@ -222,7 +222,7 @@ public class LineVsBlocksPlayerController : MonoBehaviour
 
     public void DisableShowWarning()
     {
-        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITY ||
+        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE ||
             LevelManager.IsInMediumLevel)
         {
             if (timerSetForWarning)
@@ -261,7 +261,7 @@ public class LineVsBlocksPlayerController : MonoBehaviour
         }
 
 
-        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITY)
+        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE)
         {
             if (isToPlaySound)
             {

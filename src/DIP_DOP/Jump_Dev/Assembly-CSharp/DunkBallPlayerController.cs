@@ -143,7 +143,7 @@ public class DunkBallPlayerController : MonoBehaviour
 
     public void Remove(int len)
     {
-        if (LevelManager.CurrentLevelType != LevelType.Hard)
+        if (!LevelManager.IsInHardLevel)
         {
             ScoreManager.UpdateScore(len);
         }

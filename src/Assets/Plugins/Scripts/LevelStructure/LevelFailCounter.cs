@@ -1,6 +1,5 @@
 using UnityEngine;
 using KochavaAnalytics;
-using BridatorAnalyticsAmazing;
 
 public class LevelFailCounter
 {

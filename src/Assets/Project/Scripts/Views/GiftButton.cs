@@ -20,6 +20,7 @@ public class GiftButton : MonoBehaviour
         GameEvents.OnInactiveGift += OnInactiveGift;
 
         GameEvents.OnNotificationPopupClose += OnNotificationPopupClose;
+        StartCoroutine(GiftManager.CheckGift());
     }
 
     private void OnDisable()

@@ -61,7 +61,7 @@ public class Notification : MonoBehaviour
         }
     }
 
-    public static void OpenPopUp(string title, string description, NotificationType type)
+    public static void OpenPopUp(string messageTitle, string messageText, NotificationType notificationType)
     {
         isNotificationOpened = true;
 
@@ -82,12 +82,12 @@ public class Notification : MonoBehaviour
         Instance.crossPromotionNotificationPopUp.gameObject.SetActive(false);
         Instance.fortuneWheelResultPopup.gameObject.SetActive(false);
 
-        switch (type)
+        switch (notificationType)
         {
             case NotificationType.Success:
                 currentNotificationType = NotificationType.Success;
 
-                Instance.successPopup.SetText(title, description);
+                Instance.successPopup.SetText(messageTitle, messageText);
                 Instance.successPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -96,7 +96,7 @@ public class Notification : MonoBehaviour
             case NotificationType.Error:
                 currentNotificationType = NotificationType.Error;
 
-                Instance.errorPopup.SetText(title, description);
+                Instance.errorPopup.SetText(messageTitle, messageText);
                 Instance.errorPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -105,7 +105,7 @@ public class Notification : MonoBehaviour
             case NotificationType.Rate:
                 currentNotificationType = NotificationType.Rate;
 
-                Instance.ratePopup.SetText(title, description);
+                Instance.ratePopup.SetText(messageTitle, messageText);
                 Instance.ratePopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -114,7 +114,7 @@ public class Notification : MonoBehaviour
             case NotificationType.RevivalOffer:
                 currentNotificationType = NotificationType.RevivalOffer;
 
-                Instance.revivalPopup.SetText(title, description);
+                Instance.revivalPopup.SetText(messageTitle, messageText);
                 Instance.revivalPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -123,7 +123,7 @@ public class Notification : MonoBehaviour
             case NotificationType.Pause:
                 currentNotificationType = NotificationType.Pause;
 
-                Instance.pausePopup.SetText(title, description);
+                Instance.pausePopup.SetText(messageTitle, messageText);
                 Instance.pausePopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -132,7 +132,7 @@ public class Notification : MonoBehaviour
             case NotificationType.Exit:
                 currentNotificationType = NotificationType.Exit;
 
-                Instance.exitPopup.SetText(title, description);
+                Instance.exitPopup.SetText(messageTitle, messageText);
                 Instance.exitPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -143,7 +143,7 @@ public class Notification : MonoBehaviour
                 currencyAmount = 25;
 
 
-                Instance.rubyGiftPopup.SetText(title, description);
+                Instance.rubyGiftPopup.SetText(messageTitle, messageText);
                 Instance.rubyGiftPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -154,7 +154,7 @@ public class Notification : MonoBehaviour
                 currencyAmount = 50;
 
 
-                Instance.rubyGiftPopup.SetText(title, description);
+                Instance.rubyGiftPopup.SetText(messageTitle, messageText);
                 Instance.rubyGiftPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -163,7 +163,7 @@ public class Notification : MonoBehaviour
             case NotificationType.News:
                 currentNotificationType = NotificationType.News;
 
-                Instance.newsPopup.SetText(title, description);
+                Instance.newsPopup.SetText(messageTitle, messageText);
                 Instance.newsPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -174,7 +174,7 @@ public class Notification : MonoBehaviour
                 currencyAmount = GiftManager.GetGiftAmount();
 
 
-                Instance.giftPopup.SetText(title, description);
+                Instance.giftPopup.SetText(messageTitle, messageText);
                 Instance.giftPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -182,7 +182,7 @@ public class Notification : MonoBehaviour
             case NotificationType.StoreSpecialCharacter:
                 currentNotificationType = NotificationType.StoreSpecialCharacter;
 
-                Instance.storeSpecialCharacterPopUp.SetText(title, description);
+                Instance.storeSpecialCharacterPopUp.SetText(messageTitle, messageText);
                 Instance.storeSpecialCharacterPopUp.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -192,7 +192,7 @@ public class Notification : MonoBehaviour
                 currentNotificationType = NotificationType.FortuneWheelCurrency;
                 currencyAmount = FortuneWheelView.currentPrizeAmount;
 
-                Instance.fortuneWheelResultPopup.SetText(title, description);
+                Instance.fortuneWheelResultPopup.SetText(messageTitle, messageText);
                 Instance.fortuneWheelResultPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -200,7 +200,7 @@ public class Notification : MonoBehaviour
             case NotificationType.FortuneWheelCharacter:
                 currentNotificationType = NotificationType.FortuneWheelCharacter;
 
-                Instance.fortuneWheelResultPopup.SetText(title, description);
+                Instance.fortuneWheelResultPopup.SetText(messageTitle, messageText);
                 Instance.fortuneWheelResultPopup.gameObject.SetActive(true);
 
                 ShowPopup();
@@ -208,7 +208,7 @@ public class Notification : MonoBehaviour
             case NotificationType.CrossPromotion:
                 currentNotificationType = NotificationType.CrossPromotion;
 
-                Instance.crossPromotionNotificationPopUp.SetText(title, description);
+                Instance.crossPromotionNotificationPopUp.SetText(messageTitle, messageText);
                 Instance.crossPromotionNotificationPopUp.gameObject.SetActive(true);
 
                 ShowPopup();

@@ -109,7 +109,7 @@ public class DipDopPlatformController : MonoBehaviour
             }
         }
 
-        if (GameManager.GamePlayType == GamePlayType.EndlessMode)
+        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE)
             if (currentNumberToSpawn < minNumberToSpawn)
             {
                 Active();

@@ -63,7 +63,7 @@ public class DipDopPlayerController : MonoBehaviour
 
     private void OnGamePlay()
     {
-        if (GameManager.GamePlayType == GamePlayType.EndlessMode)
+        if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE)
         {
             DipDopPlatformController.Instance.restPlatformStairLevel.transform.position = new Vector3(2.5f, 0f, 0f);
             DipDopPlatformController.Instance.restPlatformStairLevel.SetActive(true);

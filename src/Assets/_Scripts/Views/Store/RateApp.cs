@@ -1,4 +1,5 @@
 using UnityEngine;
+using KochavaAnalytics;
 
 public class RateApp : MonoBehaviour
 {

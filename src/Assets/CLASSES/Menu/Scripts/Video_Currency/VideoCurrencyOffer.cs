@@ -1,5 +1,6 @@
 using Soomla.Store;
 using UnityEngine;
+using KochavaAnalytics;
 
 public class VideoCurrencyOffer : MonoBehaviour
 {

@@ -30,7 +30,7 @@ namespace ThreeSixty {
 
 		void OnGamePlay( ) {
 			bgSprite.gameObject.SetActive(true);
-			if (GameManager.GamePlayType == GAMEPLAY_TYPE.NONE) {
+			if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE) {
 				ActiveShape(ShapeType.Circle);
 			}
 		}
@@ -40,7 +40,7 @@ namespace ThreeSixty {
 			ThreeSixtyCamera.Instance.FlashCamera();
 			SoundManager.PlaySound(SoundManager.Instance.sound_gameOver);
 			VibrationManager.TriggerVibration(HapticTypes.Failure);
-			if (GameManager.GamePlayType == GAMEPLAY_TYPE.NONE) {
+			if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE) {
 				GameManager.GameOver(Scenes.Degree360, 1f);
 			}
 			else if (GameManager.GamePlayType == GAMEPLAY_TYPE.LEVEL) {

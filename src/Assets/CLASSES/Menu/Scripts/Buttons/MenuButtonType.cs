@@ -1,0 +1,7 @@
+public enum MenuButtonType
+{
+    Achievement,
+    Leaderboard,
+    Like,
+    Language
+}

@@ -1,0 +1,8 @@
+namespace ThreeSixty {
+	public enum ShapeType {
+		Circle,
+		Pentgon,
+		Hexagon,
+		Heptagon
+	}
+}

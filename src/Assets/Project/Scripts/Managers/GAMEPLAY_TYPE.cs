@@ -1,0 +1,5 @@
+public enum GAMEPLAY_TYPE
+{
+    INFINITE,
+    LEVEL
+}

@@ -1,0 +1,5 @@
+public enum DipDopBarObstacleType
+{
+    Normal,
+    Lower
+}

@@ -1,0 +1,5 @@
+public enum LocalizationType
+{
+    GameObjectName,
+    TextFieldName
+}

@@ -1,0 +1,6 @@
+public enum TextMeshType
+{
+    UnityTextMesh,
+    TextMeshPro,
+    TextMeshProUI
+}

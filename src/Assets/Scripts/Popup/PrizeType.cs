@@ -1,0 +1,5 @@
+public enum PrizeType
+{
+    CurrencyPrize,
+    CharacterPrize
+}

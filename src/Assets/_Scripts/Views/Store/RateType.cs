@@ -1,0 +1,7 @@
+public enum RateType
+{
+    FirstRate,
+    SecondRate,
+    ThirdRate,
+    MenuRate
+}

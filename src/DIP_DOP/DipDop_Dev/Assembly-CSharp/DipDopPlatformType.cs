@@ -1,0 +1,6 @@
+public enum DipDopPlatformType
+{
+	Normal,
+	Spike,
+	Finish
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DunkBallRocketModeView : MonoBehaviour
+{
+    public Transform ballPosition;
+}

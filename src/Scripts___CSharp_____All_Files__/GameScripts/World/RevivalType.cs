@@ -1,0 +1,5 @@
+public enum RevivalType
+{
+	None,
+	RewardVideo
+}

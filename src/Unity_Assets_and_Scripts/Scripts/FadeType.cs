@@ -1,0 +1,5 @@
+public enum FadeType
+{
+    Image,
+    Text
+}
