@@ -162,7 +162,6 @@ namespace UnityEngine
         static Dictionary<long, Pair> touching = new Dictionary<long, Pair>();
         const float ContactMargin = 0.01f;
         const int MaxSubsteps = 32;
-        static long tb, ts, tk, tr, nsteps;
 
         // ---- the step ----
         internal static void Step(float dt)
@@ -179,7 +178,6 @@ namespace UnityEngine
                 else MoveKinematic(rb, dt);
             }
 
-            long T0 = System.Diagnostics.Stopwatch.GetTimestamp();
             Forget();   // kinematic moves happened
             var shapes = new List<Shape>();
             foreach (Collider2D c in colliders.ToArray())
@@ -190,7 +188,6 @@ namespace UnityEngine
                 if (!byBody.TryGetValue(s.body, out var list)) byBody[s.body] = list = new List<Shape>();
                 list.Add(s);
             }
-            long T1 = System.Diagnostics.Stopwatch.GetTimestamp();
             var current = new Dictionary<long, Pair>();
             var order = new List<Pair>();
 
@@ -225,7 +222,6 @@ namespace UnityEngine
                     }
             }
 
-            long T2 = System.Diagnostics.Stopwatch.GetTimestamp();
             // Kinematic and static bodies only meet through triggers.
             for (int i = 0; i < shapes.Count; i++)
             {
@@ -239,11 +235,8 @@ namespace UnityEngine
                 }
             }
 
-            long T3 = System.Diagnostics.Stopwatch.GetTimestamp();
             Forget();
             Report(current, order);
-            tb += T1 - T0; ts += T2 - T1; tk += T3 - T2; tr += System.Diagnostics.Stopwatch.GetTimestamp() - T3;
-            if (++nsteps % 600 == 0) Console.WriteLine($"build {tb / 10000} sub {ts / 10000} kin {tk / 10000} report {tr / 10000} ms");
         }
 
         static void Integrate(Rigidbody2D rb, float dt)
