@@ -164,7 +164,6 @@ namespace UnityEngine
         {
             foreach (Transform t in go.transform.SelfAndDescendants().ToList())
             {
-                if (!t.gameObject.activeSelf) continue;
                 foreach (Component c in t.gameObject.components.ToArray())
                 {
                     if (!(c is MonoBehaviour b)) continue;

@@ -26,7 +26,7 @@ public class LanguageView : MonoBehaviour
 
             GameObject languageButton = Instantiate(languageButtonPrefab, languageButtonParent);
             languageButton.SetActive(true);
-            languageButton.GetComponentInChildren<Text>().text = language;
+            languageButton.GetComponentInChildren<Text>(true).text = language;
             languageButton.GetComponent<Button>().onClick.AddListener(() => SelectLanguage(language));
 
             languages.Add(language);
@@ -64,7 +64,7 @@ public class LanguageView : MonoBehaviour
         {
             bool isSelected = languages[i] == Localize.currentLanguage;
             languageButtons[i].GetComponent<Image>().color = isSelected ? ColorManager.selectedLanguageButtonColor : ColorManager.deselectedLanguageButtonColor;
-            languageButtons[i].GetComponentInChildren<Text>().color = isSelected ? ColorManager.selectedLanguageTextColor : ColorManager.deselectedLanguageTextColor;
+            languageButtons[i].GetComponentInChildren<Text>(true).color = isSelected ? ColorManager.selectedLanguageTextColor : ColorManager.deselectedLanguageTextColor;
         }
     }
 }
