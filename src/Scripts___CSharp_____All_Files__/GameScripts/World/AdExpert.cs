@@ -3,13 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// The game's side of the ads, over AdManager: reward videos the game asks for, and after a game over
-/// (GlobalData.isToCallAdExpert) either a revival offer or an interstitial, unless ads were removed.
+/// (GlobalData.isToCallAdExpert) an interstitial, unless ads were removed.
 /// </summary>
 public class AdExpert
 {
 	public static bool debug = false;
 
-	// Set when the player took a revival; the game over that follows offers no other one
 	public static bool alreadyInRevival = false;
 	public static RevivalType LAST_REVIVAL_TYPE = RevivalType.None;
 
@@ -65,26 +64,7 @@ public class AdExpert
 		}
 
 		GlobalData.isToCallAdExpert = false;
-
-		if (GameManager.GamePlayType == GAMEPLAY_TYPE.INFINITE && !alreadyInRevival && IsAvailableRewardVideo ()) {
-			OfferRevival ();
-		} else {
-			alreadyInRevival = false;
-			ShowInterstitial ();
-		}
-	}
-
-	static void OfferRevival ()
-	{
-		if (debug) {
-			Debug.Log (AdManager.gameName + "revival offered");
-		}
-
-		LAST_REVIVAL_TYPE = RevivalType.RewardVideo;
-		GameEvents.OnRevivalOffered ();
-		Notification.OpenPopUp (Localize.GetTextValue (Localize.GetMemberName (() => Messages.resume)),
-		                        Localize.GetTextValue (Localize.GetMemberName (() => Messages.resume_game)),
-		                        NotificationType.RevivalOffer);
+		ShowInterstitial ();
 	}
 
 	static void ShowInterstitial ()
