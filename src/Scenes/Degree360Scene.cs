@@ -5,5 +5,7 @@ public static class Degree360Scene
 {
     public static void Build()
     {
+        GameScreens.Build();
+        Degree360Objects.Build();
     }
 }

@@ -5,5 +5,7 @@ public static class DunkBallScene
 {
     public static void Build()
     {
+        GameScreens.Build();
+        DunkBallObjects.Build();
     }
 }

@@ -5,5 +5,7 @@ public static class LineVsBallScene
 {
     public static void Build()
     {
+        GameScreens.Build();
+        LineVsBallObjects.Build();
     }
 }

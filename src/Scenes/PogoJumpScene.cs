@@ -5,5 +5,7 @@ public static class PogoJumpScene
 {
     public static void Build()
     {
+        GameScreens.Build();
+        PogoJumpObjects.Build();
     }
 }

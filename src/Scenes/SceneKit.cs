@@ -84,4 +84,9 @@ public static class SceneKit
         camera.transform.position = new Vector3(0, 0, -10);
         return camera;
     }
+
+    // The inspector's hand on a private [SerializeField] field.
+    public static void SetField(object target, string field, object value) =>
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic
+            | System.Reflection.BindingFlags.Public).SetValue(target, value);
 }

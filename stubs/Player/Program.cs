@@ -1,5 +1,7 @@
 // Stand-in for the Unity player: registers the scenes of src/Scenes as the build list (in `Scenes` order), loads
 // scene 0, runs frames of 1/60 s of simulated time and turns the commands read from standard input into input.
+// `show` prints what the screen and the speakers give: texts, buttons (with the icon the game switched them to)
+// and the clips playing.
 // Usage: Player [--data FOLDER]   (FOLDER keeps PlayerPrefs between runs)
 using System;
 using System.Globalization;
@@ -82,9 +84,17 @@ static class Program
             {
                 string text = c is Text t && t.enabled ? t.text : c is TMPro.TMP_Text m && m.enabled ? m.text : c is TextMesh tm ? tm.text : null;
                 if (!string.IsNullOrWhiteSpace(text)) Console.WriteLine("text: " + text.Replace("\n", " / "));
-                if (c is Button b && b.enabled) buttons.Add(b.name + (b.interactable ? "" : " (off)"));
+                if (c is Button b && b.enabled) buttons.Add(b.name + Icon(b) + (b.interactable ? "" : " (off)"));
+                if (c is AudioSource a && a.enabled && a.isPlaying && a.clip != null) Console.WriteLine("audio: " + a.clip.name);
             }
         Console.WriteLine("buttons: " + string.Join(", ", buttons));
+    }
+
+    // The icon a button shows, when the game has changed it from the one the scene gave it.
+    static string Icon(Button b)
+    {
+        Sprite sprite = b.GetComponent<Image>()?.sprite;
+        return sprite != null && sprite.name != b.name.Replace("(Clone)", "") ? " [" + sprite.name + "]" : "";
     }
 
     static void Click(string name)

@@ -66,6 +66,7 @@ namespace ThreeSixty
                     ThreeSixtyPlayer.Instance.Remove(noOfSegmentsToDeduct);
                 }
             }
+            noOfSegmentsToDeduct = 0;
         }
 
         public void Animate()

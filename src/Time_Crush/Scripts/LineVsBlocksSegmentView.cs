@@ -24,6 +24,7 @@ public class LineVsBlocksStarView : MonoBehaviour
     private void OnEnable()
     {
         spriteRenderer.transform.localScale = spriteRendererOriginalScale;
+        spriteRenderer.color = Color.white;
     }
 
     public void ShowEffect()

@@ -25,6 +25,7 @@ public class LanguageView : MonoBehaviour
                 continue; // no file for this language
 
             GameObject languageButton = Instantiate(languageButtonPrefab, languageButtonParent);
+            languageButton.name = language;
             languageButton.SetActive(true);
             languageButton.GetComponentInChildren<Text>(true).text = language;
             languageButton.GetComponent<Button>().onClick.AddListener(() => SelectLanguage(language));

@@ -135,7 +135,7 @@ public static class LevelManager
 	public static void PlayNextLevel ()
 	{
 		LevelInfo nextLevelInfo = GetNextLevelInfo (currentLevelInfo);
-		if (IsLastLevel (nextLevelInfo) && IsLevelUnlocked (nextLevelInfo)) {
+		if (IsLastLevel (currentLevelInfo) && IsLevelUnlocked (nextLevelInfo)) {
 			Navigation.FadeInOut (
 				() => {
 					InternalViewManager.Instance.ShowMenuUI ();

@@ -13,8 +13,9 @@ public class Snake : MonoBehaviour
     public List<Transform> segments = new List<Transform>();
     public int currentNoOfSegments;
 
-    //Positions the head passed through, newest first
+    //Positions the head passed through, newest first, kept beyond the tail for the segments a +N ball adds
     List<Vector3> path = new List<Vector3>();
+    float pathBeyondTail = 10f;
 
     public void Add()
     {
@@ -57,7 +58,7 @@ public class Snake : MonoBehaviour
             segments[i].position = GetPositionOnPath((i + 1) * segmentSpacing);
         }
 
-        TrimPath((totalSegments + 1) * segmentSpacing);
+        TrimPath((totalSegments + 1) * segmentSpacing + pathBeyondTail);
     }
 
     Vector3 GetPositionOnPath(float distance)

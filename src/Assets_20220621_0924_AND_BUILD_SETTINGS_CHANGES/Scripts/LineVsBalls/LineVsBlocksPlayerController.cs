@@ -189,6 +189,7 @@ public class LineVsBlocksPlayerController : MonoBehaviour
             snake.Remove(segment);
             noOfSegments.text = snake.currentNoOfSegments.ToString();
         }
+        if (LevelManager.IsInMediumLevel) CheckToFinishMediumLevel();
     }
 
     void ToggleSide()

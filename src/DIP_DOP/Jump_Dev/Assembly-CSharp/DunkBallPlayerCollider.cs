@@ -19,6 +19,12 @@ public class DunkBallPlayerCollider : MonoBehaviour
                 barObstacle.Hit(transform.position);
                 barObstacle.Reduce();
                 DunkBallPlayerController.Instance.ToggleDirection(side);
+
+                // GRAVITY levels that shuffle the gravity turn it over at every wall
+                if (LevelManager.IsInMediumLevel && DunkBallLevelController.Instance.currentProperty.shuffleGravity)
+                {
+                    DunkBallLevelController.Instance.ToggleGravity();
+                }
             }
         }
 

@@ -43,6 +43,7 @@ public class DipDopBarObstacle : MonoBehaviour
                 spriteRenderers[2].DOColor(DipDopPlatformController.Instance.disableColor, 0.2f);
 
                 noOfDeductedSegments.text = "0";
+                noOfSegmentsToDeduct = 0;
             }
             else
             {

@@ -60,14 +60,17 @@ namespace ThreeSixty {
 				}
 				case ShapeType.Pentgon: {
 					pentagon.SetActive(true);
+					ThreeSixtyCircleController.Instance.circleCollider = pentagon.GetComponent<Collider2D>();
 					break;
 				}
 				case ShapeType.Hexagon: {
 					hexagon.SetActive(true);
+					ThreeSixtyCircleController.Instance.circleCollider = hexagon.GetComponent<Collider2D>();
 					break;
 				}
 				case ShapeType.Heptagon: {
 					heptagon.SetActive(true);
+					ThreeSixtyCircleController.Instance.circleCollider = heptagon.GetComponent<Collider2D>();
 					break;
 				}
 			}

@@ -13,7 +13,7 @@ public class DipDopMoveX : MonoBehaviour
 
     private void Awake()
     {
-        startPosition = transform.position;
+        startPosition = transform.localPosition;
     }
 
     private void OnEnable()
@@ -26,6 +26,6 @@ public class DipDopMoveX : MonoBehaviour
     private void OnDisable()
     {
         moveXTween.Kill();
-        transform.position = startPosition;
+        transform.localPosition = startPosition;
     }
 }
