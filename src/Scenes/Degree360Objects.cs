@@ -66,9 +66,9 @@ public static class Degree360Objects
         systems.AddComponent<ThreeSixtyRocketManager>();
 
         var levelManager = systems.AddComponent<ThreeSixtyLevelManager>();
-        levelManager.easyLevels = LevelData(2);
-        levelManager.mediumLevels = LevelData(1);
-        levelManager.hardLevels = LevelData(1);
+        levelManager.easyLevels = LevelData(1);
+        levelManager.mediumLevels = LevelData(3);
+        levelManager.hardLevels = LevelData(3);
         levelManager.spikeSets = new GameObject[Levels];
         for (int i = 0; i < Levels; i++) levelManager.spikeSets[i] = SpikeSet(prefabs, i);
         levelManager.spikeParent = SceneKit.Object("Spikes", wheel.transform).transform;

@@ -69,15 +69,15 @@ public static class DunkBallObjects
             Piece("TopBorder", platforms.transform, 0, 4.75f, Spike, new Vector2(6, 0.5f)).GetComponent<SpriteRenderer>(),
             Piece("BottomBorder", platforms.transform, 0, -4.75f, Spike, new Vector2(6, 0.5f)).GetComponent<SpriteRenderer>(),
         };
-        Vector2[] slots = { new Vector2(-1.4f, 2.2f), new Vector2(1.4f, 2.2f), new Vector2(0, 1.2f), new Vector2(-1.4f, -1.2f), new Vector2(1.4f, -1.2f) };
+        Vector2[] slots = { new Vector2(1.45f, 2.05f), new Vector2(1.9f, 2.65f), new Vector2(1.2f, -0.6f), new Vector2(-1.4f, 0.9f) };
         platforms.ballPositions = new Transform[slots.Length];
         for (int i = 0; i < slots.Length; i++) platforms.ballPositions[i] = SceneKit.Object("BallPosition" + i, platforms.transform, slots[i].x, slots[i].y).transform;
 
         Levels(prefabs);
     }
 
-    // 12 levels of each type: Easy (levelProperties2) SKIP THE SPIKES, Medium (levelProperties1) GRAVITY,
-    // Hard (levelProperties3) BASKETBALL, where the target is the number of baskets.
+    // 12 levels of each type: Easy (levelProperties2) SKIP THE SPIKES, Medium (levelProperties1) GRAVITY (shuffled
+    // from level 7), Hard (levelProperties3) BASKETBALL, whose target is its number of baskets.
     static void Levels(Transform prefabs)
     {
         var levels = SceneKit.Add<DunkBallLevelController>("LevelController");
@@ -86,20 +86,19 @@ public static class DunkBallObjects
         levels.levelProperties3 = new DunkBallLevelProperties[12];
         levels.spikeSets = new GameObject[12];
         levels.basketLevels = new DunkBallBasketLevel[12];
-        Vector2[] baskets = { new Vector2(1.6f, 0.4f), new Vector2(-1.2f, -1), new Vector2(0.8f, -2), new Vector2(-0.6f, 0.8f) };
+        Vector2[] spikes = { new Vector2(2.15f, 3.35f), new Vector2(-2.15f, -3.35f), new Vector2(-2.15f, 3.35f), new Vector2(2.15f, -3.35f), new Vector2(0, 3.2f), new Vector2(0, -3.2f) };
+        Vector2[] baskets = { new Vector2(1.6f, 1.4f), new Vector2(-1.2f, -1), new Vector2(0.8f, -2), new Vector2(-0.6f, 0.8f) };
         for (int n = 1; n <= 12; n++)
         {
-            levels.levelProperties2[n - 1] = new DunkBallLevelProperties { spike = true, score = 3 * n };
-            levels.levelProperties1[n - 1] = new DunkBallLevelProperties { antiGravity = true, shuffleGravity = n > 6, score = 3 * n };
+            levels.levelProperties2[n - 1] = new DunkBallLevelProperties { spike = true, score = 3 * n - 2 };
+            levels.levelProperties1[n - 1] = new DunkBallLevelProperties { antiGravity = true, shuffleGravity = n > 6, score = 3 * n - 2 };
             int basketCount = 1 + (n - 1) / 4;
             levels.levelProperties3[n - 1] = new DunkBallLevelProperties { specificTarget = true, score = basketCount };
 
-            // Spikes: above and below the middle, closer with each level; from level 7 one in the middle too.
+            // Spikes off the middle: two, four from level 4, six from level 7, and one in the middle from level 10.
             Transform spikeSet = SceneKit.Object("SpikeSet" + n, prefabs).transform;
-            float gap = 3.3f - 0.1f * n;
-            Piece("Spike", spikeSet, 0, gap, Spike, new Vector2(0.5f, 0.5f));
-            Piece("Spike", spikeSet, 0, -gap, Spike, new Vector2(0.5f, 0.5f));
-            if (n > 6) Piece("Spike", spikeSet, 0, 0, Spike, new Vector2(0.4f, 0.4f));
+            for (int i = 0; i < 2 * Mathf.Min(3, 1 + (n - 1) / 3); i++) Piece("Spike", spikeSet, spikes[i].x, spikes[i].y, Spike, new Vector2(0.5f, 0.5f));
+            if (n >= 10) Piece("Spike", spikeSet, 0, 0, Spike, new Vector2(0.4f, 0.4f));
             levels.spikeSets[n - 1] = spikeSet.gameObject;
 
             var basketSets = new BasketSet[basketCount];
@@ -110,7 +109,7 @@ public static class DunkBallObjects
                 Piece("Basket", set, at.x, at.y, Basket, new Vector2(0.9f, 0.3f));
                 basketSets[i] = new BasketSet { basketSet = set.gameObject, no = i + 1 };
             }
-            levels.basketLevels[n - 1] = new DunkBallBasketLevel { basketSets = basketSets, ballPosition = new Vector3(-1.5f, 1.5f), side = 1 };
+            levels.basketLevels[n - 1] = new DunkBallBasketLevel { basketSets = basketSets, ballPosition = new Vector3(-1.5f, 2), side = 1 };
         }
         levels.gravityParticle = SceneKit.Add<ParticleSystem>("GravityParticle").gameObject;
         levels.gravityParticle.SetActive(false);
@@ -128,7 +127,7 @@ public static class DunkBallObjects
             float y = (BarsPerWall - 1) / 2f * BarHeight - i * BarHeight;
             var bar = Piece("Bar" + i, wall.transform, WallX, y, Bar, new Vector2(0.4f, BarHeight)).AddComponent<DunkBallBarObstacle>();
             bar.spriteRenderers = new[] { bar.GetComponent<SpriteRenderer>() };
-            bar.noOfDeductedSegments = new[] { SceneKit.Add<TextMeshPro>("Number", bar.transform), SceneKit.Add<TextMeshPro>("Shadow", bar.transform) };
+            bar.noOfDeductedSegments = new[] { SceneKit.Add<TextMeshPro>("Number", bar.transform), SceneKit.Add<TextMeshPro>("Number2", bar.transform) };
             wall.barObstacles[i] = bar;
         }
         return wall;

@@ -22,6 +22,7 @@ public static class GameScreens
         manager.gamePlayView.canvas = manager.gamePlayView.GetComponent<Canvas>();
         manager.gameOverView = View<InternalGameOverView>("GameOverView");
         manager.gameOverView.gameOverCanvas = manager.gameOverView.GetComponent<Canvas>();
+        PromotionObjects.BuildIcon(manager.gameOverView.transform);
         manager.tutorialView = View<InternalTutorialView>("TutorialView");
         manager.tutorialView.canvas = manager.tutorialView.GetComponent<Canvas>();
     }

@@ -20,8 +20,7 @@ public static class LineVsBallObjects
 
         // The line: the head leads, body segments follow it; the counter rides along with the head.
         var player = SceneKit.Add<LineVsBlocksPlayerController>("Player");
-        player.gameObject.AddComponent<LineVsBlockTutorial>();
-        player.tutorial = player.GetComponent<LineVsBlockTutorial>();
+        player.tutorial = player.gameObject.AddComponent<LineVsBlockTutorial>();
         player.snake = player.gameObject.AddComponent<Snake>();
         player.snake.head = Segment("Head", player.transform, true, 0.3f).transform;
         player.snake.head.position = new Vector3(Lane, -3, 0);
@@ -37,7 +36,6 @@ public static class LineVsBallObjects
         var burst = SceneKit.Add<ParticleSystem>("Burst", prefabs);
         manager.particlePooler = Pooler("ParticlePooler", manager.transform, burst.gameObject);
         GameObject finish = Trigger(SceneKit.Object("FinishLine", manager.transform), 12, new Vector2(2 * Lane + 2, 0.2f));
-        finish.AddComponent<SpriteRenderer>().sprite = SceneKit.Sprite("FinishLine");
         finish.AddComponent<LineVsBlocksFinishLine>();
         finish.SetActive(false);
         manager.finishLine = finish.transform;
@@ -52,11 +50,8 @@ public static class LineVsBallObjects
 
         var warning = SceneKit.Add<LineVsBlocksWarning>("LineVsBlocksWarning");
         warning.warning = SceneKit.Object("Warning", warning.transform);
-        warning.warning.AddComponent<SpriteRenderer>().sprite = SceneKit.Sprite("Warning");
 
-        GameObject rocket = Trigger(SceneKit.Object("KillerRocket", null, -6, 0), 15, 0.4f);
-        rocket.AddComponent<SpriteRenderer>().sprite = SceneKit.Sprite("KillerRocket");
-        rocket.AddComponent<LineVsBlocksKillerRocket>();
+        Trigger(SceneKit.Object("KillerRocket", null, -6, 0), 15, 0.4f).AddComponent<LineVsBlocksKillerRocket>();
     }
 
     static GameObject Segment(string name, Transform parent, bool isHead, float radius)
@@ -88,7 +83,6 @@ public static class LineVsBallObjects
 
         var bar = Trigger(SceneKit.Object("Line", view.transform, 0, 6), 9, new Vector2(0.1f, 3)).AddComponent<LineVsBlocksBarView>();
         bar.spriteRenderer = bar.gameObject.AddComponent<SpriteRenderer>();
-        bar.spriteRenderer.sprite = SceneKit.Sprite("Line");
         view.barViews = new[] { bar };
 
         var ball = Trigger(SceneKit.Object("Ball", view.transform, -Lane, 2), 11, 0.35f).AddComponent<LineVsBlocksBallView>();
@@ -97,14 +91,11 @@ public static class LineVsBallObjects
         ball.text = SceneKit.Add<TextMeshPro>("Number", ball.transform);
         view.segmentBalls = new[] { ball.gameObject };
 
-        GameObject pickup = Trigger(SceneKit.Object("RocketMode", view.transform, Lane, 4), 14, 0.35f);
-        pickup.AddComponent<SpriteRenderer>().sprite = SceneKit.Sprite("Rocket");
-        pickup.SetActive(false);
-        view.rocketMode = pickup;
+        view.rocketMode = Trigger(SceneKit.Object("RocketMode", view.transform, Lane, 4), 14, 0.35f);
+        view.rocketMode.SetActive(false);
 
         var star = Trigger(SceneKit.Object("Star", view.transform, Lane, 7), 13, 0.3f).AddComponent<LineVsBlocksStarView>();
         star.spriteRenderer = SceneKit.Add<SpriteRenderer>("Sprite", SceneKit.Object("Visual", star.transform).transform);
-        star.spriteRenderer.sprite = SceneKit.Sprite("Star");
         view.stars = new[] { star.gameObject };
         return view.gameObject;
     }
@@ -115,7 +106,6 @@ public static class LineVsBallObjects
         var circle = Trigger(SceneKit.Object(name, parent, x, y), 8, 0.45f).AddComponent<LineVsBlocksCircleObstacle>();
         circle.tag = "CircleObstacle";
         circle.spriteRenderer = circle.gameObject.AddComponent<SpriteRenderer>();
-        circle.spriteRenderer.sprite = SceneKit.Sprite("Circle");
         circle.noOfDeductedSegments = SceneKit.Add<TextMeshPro>("Number", circle.transform);
         circle.noOfSegmentsToDeduct = 1;
         circle.noOfDeductedSegments.text = "1";

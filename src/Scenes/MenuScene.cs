@@ -1,6 +1,7 @@
 // Scene 0 (Scenes.Menu) in code: what the Unity scene file would hold.
 // The home (the game modes, the star balance, the settings, like, leaderboard and achievements buttons), the
-// settings and language views over it, and the closed views that later steps fill (store, daily challenge, wheel).
+// settings and language views over it, the store (StoreObjects.cs) and the closed views that later steps fill (daily
+// challenge, wheel).
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,14 +22,12 @@ public static class MenuScene
         manager.settingsView = BuildSettings(manager, buttons);
         manager.languageView = BuildLanguageView();
 
-        // the views of later steps, closed
-        var storeView = SceneKit.Add<StoreView>("StoreView");
-        storeView.storeCanvas = SceneKit.Canvas("StoreCanvas", 10, storeView.transform);
-        storeView.storeCanvas.gameObject.SetActive(false);
-        storeView.warningSign = SceneKit.Object("WarningSign", storeView.transform);
-        storeView.gameObject.SetActive(false);
-        manager.storeView = storeView;
+        // the store (StoreObjects.cs), closed; its button on the home carries the sign that a special character can be unlocked
+        manager.storeView = StoreObjects.BuildStoreView(manager, buttons);
+        Button storeButton = MenuButton(manager.homeCanvas.transform, "StoreButton", "store", -350, 850, manager.OpenStore);
+        manager.storeView.warningSign = StoreObjects.Sign(storeButton.transform, 130, 50);
 
+        // the views of later steps, closed
         manager.dailyChallengeView = SceneKit.Add<DailyChallengeView>("DailyChallengeView");
         manager.dailyChallengeView.dailyChallengeCanvas = SceneKit.Canvas("DailyChallengeCanvas", 10, manager.dailyChallengeView.transform);
         manager.dailyChallengeView.dailyChallengeCanvas.gameObject.SetActive(false);
@@ -66,6 +65,9 @@ public static class MenuScene
         MenuButton(h, "LikeButton", "like", -130, -820, buttons.Like);
         MenuButton(h, "LeaderboardButton", "leaderboard", 130, -820, buttons.Leaderboard);
         MenuButton(h, "AchievementsButton", "achievement", 390, -820, buttons.Achievement);
+        MenuButton(h, "NewsButton", "news", -260, -650, buttons.ShowNewsPopup);
+        MenuButton(h, "ShareButton", "share", 0, -650, () => Permission.Instance.OpenPermissionPopup());
+        MenuButton(h, "MoreGamesButton", "more_games", 260, -650, CrossPromotion.ShowMoreGames);
         return home;
     }
 

@@ -25,6 +25,7 @@ public static class PersistentObjects
         BuildDailyChallengeController(root);
         BuildAdManager(root);
         SceneKit.Add<AnalyticsService>("AnalyticsService", root);
+        SceneKit.Add<IAPStoreEvents>("IAPStoreEvents", root); // starts the store (Soomla) with the game's catalogue, once
         SceneKit.Add<Timer>("Timer", root);
         SceneKit.Add<AchievementService>("AchievementService", root);
         SceneKit.Add<SocialService>("SocialService", root);
@@ -36,6 +37,7 @@ public static class PersistentObjects
         var crossPromotionPopUp = SceneKit.Add<CrossPromotionPopUp>("CrossPromotionPopUp", root);
         crossPromotionPopUp.bundleID = "com.ralvetro.hoppopdrop";
         crossPromotionPopUp.androidDownloadLink = "https://play.google.com/store/apps/details?id=com.ralvetro.hoppopdrop";
+        PromotionObjects.Build(root); // CrossPromotion with its interstitial and more-games panel; the news popup's play buttons
     }
 
     static void BuildSoundManager(Transform root)

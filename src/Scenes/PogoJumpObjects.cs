@@ -84,8 +84,8 @@ public static class PogoJumpObjects
         platforms.restPlatformStairLevel = Rest("RestPlatformStairLevel");
 
         var levels = SceneKit.Add<DipDopLevelManager>("DipDopLevelManager");
-        levels.easyLevels = Levels(3, 121, 3, 131, 4, 1211, 4, 1312, 5, 12131, 5, 13121, 6, 121312, 6, 131213, 7, 1213121,
-            7, 1312131, 8, 12131213, 9, 121312131);
+        levels.easyLevels = Levels(3, 124, 3, 134, 4, 1241, 4, 1342, 5, 12431, 5, 13424, 6, 124134, 6, 134124, 7, 1241342,
+            7, 1342412, 8, 12413424, 9, 124134241);
         levels.mediumLevels = Levels(1, 1, 2, 12, 2, 21, 3, 112, 3, 121, 3, 212, 4, 1212, 4, 2121, 4, 1122, 5, 12121, 5, 21212,
             6, 121212);
         levels.hardLevels = Levels(2, 21, 2, 11, 3, 121, 3, 212, 3, 122, 4, 1212, 4, 2121, 4, 1221, 5, 12121, 5, 21212,
@@ -129,29 +129,23 @@ public static class PogoJumpObjects
     }
 
     // ---- Easy, SPRING JUMP: pillars 0.8 wide whose tops are the floor, lines in the gaps between ----
-    // 1: a safe pillar (Lower on a Spike platform), a ball over the gap; 2: a lone Normal pillar, whose number is
-    // always at or above the count (jump over it); 3: two Normal pillars, one safe and one not.
+    // 1: a safe pillar (Lower on a Spike platform); 2: a lone Normal pillar, whose number is always at or above the
+    // count (jump over it); 3: two Normal pillars, one safe and one not; 4: a safe pillar with a ball over its gap.
     static GameObject[] SpringPlatforms(Transform prefabs)
     {
-        DipDopPlatformView safe = Platform("SpringSafe", prefabs, DipDopPlatformType.Spike, 1.5f);
-        safe.barObstacles = new[] { BarAt(safe, 1.1f, 0, 0.8f, Lower) };
-        LineAt(safe, 0.35f, 0.2f);
-        safe.segmentBalls = new[] { BallAt(safe, 0.35f, 2) };
-        safe.stars = new[] { StarAt(safe, 1.1f, 3.2f) };
-
-        DipDopPlatformView deadly = Platform("SpringDeadly", prefabs, DipDopPlatformType.Normal, 1.5f);
-        deadly.barObstacles = new[] { BarAt(deadly, 1.1f, 0, 0.8f, Normal) };
-        LineAt(deadly, 0.35f, 0.2f);
-        deadly.segmentBalls = new GameObject[0];
-        deadly.stars = new[] { StarAt(deadly, 0.35f, 3.2f) };
-
-        DipDopPlatformView choice = Platform("SpringChoice", prefabs, DipDopPlatformType.Normal, 3);
-        choice.barObstacles = new[] { BarAt(choice, 1.1f, 0, 0.8f, Normal), BarAt(choice, 2.6f, 0, 0.8f, Normal) };
-        LineAt(choice, 0.35f, 0.2f);
-        LineAt(choice, 1.85f, 0.2f);
-        choice.segmentBalls = new[] { BallAt(choice, 1.85f, 2) };
-        choice.stars = new[] { StarAt(choice, 0.35f, 3.2f) };
-        return new[] { safe.gameObject, deadly.gameObject, choice.gameObject };
+        var platforms = new GameObject[4];
+        for (int k = 0; k < 4; k++)
+        {
+            DipDopPlatformView p = Platform("Spring" + (k + 1), prefabs, k == 0 || k == 3 ? DipDopPlatformType.Spike : DipDopPlatformType.Normal, k == 2 ? 3 : 1.5f);
+            p.barObstacles = k == 2 ? new[] { BarAt(p, 1.1f, 0, 0.8f, Normal), BarAt(p, 2.6f, 0, 0.8f, Normal) }
+                : new[] { BarAt(p, 1.1f, 0, 0.8f, k == 1 ? Normal : Lower) };
+            LineAt(p, 0.35f, 0.2f);
+            if (k == 2) LineAt(p, 1.85f, 0.2f);
+            if (k >= 2) p.segmentBalls = new[] { BallAt(p, k == 2 ? 1.85f : 0.35f, 2) };
+            p.stars = new[] { StarAt(p, 1.1f, 3.2f) };
+            platforms[k] = p.gameObject;
+        }
+        return platforms;
     }
 
     // ---- Medium, STAIRS: four steps of 2 going down (tops 1.5, 1, 0.5, 0) and a spike set high at the right,

@@ -2,7 +2,9 @@
 // scene 0, runs frames of 1/60 s of simulated time and turns the commands read from standard input into input.
 // `show` prints what the screen and the speakers give: texts, buttons (with the icon the game switched them to)
 // and the clips playing.
-// Usage: Player [--data FOLDER]   (FOLDER keeps PlayerPrefs between runs)
+// Usage: Player [--data FOLDER] [--server FOLDER]   (--data keeps PlayerPrefs between runs; --server is the folder that
+// stands in for the cross-promotion server, stubs/CrossPromotionServer, copied beside the player; without it the
+// server is out of reach)
 using System;
 using System.Globalization;
 using System.Linq;
@@ -18,6 +20,8 @@ static class Program
     {
         int dataIndex = Array.IndexOf(args, "--data");
         if (dataIndex >= 0 && dataIndex + 1 < args.Length) EngineHost.SetDataPath(System.IO.Path.GetFullPath(args[dataIndex + 1]));
+        int serverIndex = Array.IndexOf(args, "--server");
+        if (serverIndex >= 0 && serverIndex + 1 < args.Length) WWW.serverRoot = System.IO.Path.GetFullPath(args[serverIndex + 1]);
         EngineHost.SetBuildList(Enum.GetValues(typeof(Scenes)).Cast<Scenes>().Select(scene =>
         {
             Type type = typeof(Scenes).Assembly.GetType(scene + "Scene") ?? throw new Exception("No scene class " + scene + "Scene in src/Scenes");

@@ -71,6 +71,9 @@ namespace UnityEngine
                     return (string)args[0] == Application.identifier ? new AndroidJavaObject("android.content.Intent") : null;
                 case "Permission.hasPermission": return grantedPermissions.Contains((string)args[0]);
                 case "Permission.isPermissionDeniedForever": return false;
+                case "Intent.ACTION_SEND": return "android.intent.action.SEND";
+                case "Intent.EXTRA_SUBJECT": case "Intent.EXTRA_TEXT": case "Intent.EXTRA_STREAM":
+                    return "android.intent.extra." + member.Substring("EXTRA_".Length);
                 default: return null;
             }
         }

@@ -47,10 +47,13 @@ namespace Game.Tests
         [Fact]
         public void PauseStopsTheRunResumeCountsDownAndHomeEndsTheLevel()
         {
-            string[] shows = Shows(PlayerRun.Run("click PassTheLine; wait 1; click LevelEasy1; wait 1; click PauseButton; wait 10; show; " +
+            string[] shows = Shows(PlayerRun.Run("click PassTheLine; wait 1; click PlayButton; wait 1; click PauseButton; wait 10; show"));
+            Assert.Contains("text: PAUSED", shows[1]);
+            Assert.DoesNotContain("GameOverBackButton", shows[1]); // 10 s paused, and the idle line is still alive
+
+            shows = Shows(PlayerRun.Run("click BumpyWheel; wait 1; click LevelEasy1; wait 1; click PauseButton; wait 0.5; show; " +
                 "click PauseResumeButton; wait 0.6; show; wait 0.6; show; wait 0.6; show; wait 1; show; key Escape; wait 0.5; show; click PauseHomeButton; wait 1.5; show"));
             Assert.Contains("text: PAUSED", shows[1]);
-            Assert.DoesNotContain("GameOverBackButton", shows[1]); // 10 s paused, and the line is still alive
             Assert.Contains("text: 3", shows[2]);
             Assert.Contains("text: 2", shows[3]);
             Assert.Contains("text: 1", shows[4]);
@@ -75,14 +78,15 @@ namespace Game.Tests
             bool won = shows[1].Contains("text: success");
             Assert.True(won || shows[1].Contains("text: failed"));
             Assert.Contains(won ? "GameOverHomeButton, NextLevelButton, GameOverBackButton" : "GameOverHomeButton, ReplayButton, GameOverBackButton", shows[1]);
-            Assert.Contains("\"Level Type\":\"Easy\",\"Level Number\":" + (won ? 2 : 1), shows[2]);
+            Assert.Contains("\"Level Type\":\"Easy\",\"Level Number\":" + (won ? 2 : 1), shows[1]);
+            Assert.Matches(@"buttons: PauseButton\r?\n", shows[2]);
             Assert.DoesNotContain("[Exception]", string.Concat(shows));
         }
 
         [Fact]
         public void TutorialStartShowsTheTutorialAndItsEndReloadsTheHome()
         {
-            string[] shows = Shows(PlayerRun.Run("click PassTheLine; wait 1; click TutorialStartButton; show; click TutorialEndButton; wait 1; show"));
+            string[] shows = Shows(PlayerRun.Run("click PassTheLine; wait 1; click TutorialStartButton; wait 0.5; show; click TutorialEndButton; wait 1; show"));
             Assert.Contains("text: tutorial", shows[1]);
             Assert.Matches(@"buttons: TutorialEndButton\r?\n", shows[1]);
             Assert.Contains("text: 003 / ", shows[2]);

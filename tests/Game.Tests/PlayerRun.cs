@@ -14,7 +14,7 @@ namespace Game.Tests
             return dir;
         }
 
-        public static string Run(string commands, string data = null)
+        public static string Run(string commands, string data = null, params string[] options)
         {
             var psi = new ProcessStartInfo("dotnet")
             {
@@ -26,6 +26,7 @@ namespace Game.Tests
             psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
             psi.ArgumentList.Add("--data");
             psi.ArgumentList.Add(data ?? NewDataFolder());
+            foreach (string option in options) psi.ArgumentList.Add(option);
             using Process p = Process.Start(psi);
             var error = p.StandardError.ReadToEndAsync();
             p.StandardInput.Write(commands.Replace("; ", "\n") + "\n");

@@ -149,7 +149,7 @@ public class PurchaseManager : MonoBehaviour
     private static ItemInfo GetSelectedItem()
     {
         var selectedItemIndex = !PlayerPrefs.HasKey(KEY_SELECTED_ITEM_INDEX) ? 0 : PlayerPrefs.GetInt(KEY_SELECTED_ITEM_INDEX);
-        return Instance.itemInfos[selectedItemIndex];
+        return System.Array.Find(Instance.itemInfos, itemInfo => itemInfo.index == selectedItemIndex);
     }
 
     #endregion Selected Item Methods

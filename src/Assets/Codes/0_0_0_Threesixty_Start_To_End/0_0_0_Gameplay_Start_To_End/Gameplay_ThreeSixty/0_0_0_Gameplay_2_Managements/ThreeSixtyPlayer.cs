@@ -162,6 +162,7 @@ namespace ThreeSixty {
 
 		private void OnTriggerEnter2D(Collider2D triggerInfo) {
 			if (triggerInfo.gameObject.layer == ThreeSixtyLayers.LEVEL_FINISH) {
+				playerCollider.enabled = false;
 				ThreeSixtyCircleController.Instance.deadZone.SetActive(false);
 				ThreeSixtyLevelManager.Instance.levelFinishParticle.SetActive(true);
 				LevelManager.LevelOver(true, 2f);
