@@ -66,9 +66,9 @@ public static class Degree360Objects
         systems.AddComponent<ThreeSixtyRocketManager>();
 
         var levelManager = systems.AddComponent<ThreeSixtyLevelManager>();
-        levelManager.easyLevels = LevelData(1);
-        levelManager.mediumLevels = LevelData(3);
-        levelManager.hardLevels = LevelData(3);
+        levelManager.easyLevels = LevelData();
+        levelManager.mediumLevels = LevelData();
+        levelManager.hardLevels = LevelData();
         levelManager.spikeSets = new GameObject[Levels];
         for (int i = 0; i < Levels; i++) levelManager.spikeSets[i] = SpikeSet(prefabs, i);
         levelManager.spikeParent = SceneKit.Object("Spikes", wheel.transform).transform;
@@ -248,12 +248,12 @@ public static class Degree360Objects
         return set;
     }
 
-    // Twelve levels of one type: the four rims in turn, the target score growing from firstTarget.
-    static ThreeSixtyLevel[] LevelData(int firstTarget)
+    // Twelve levels of one type: the four rims in turn; level n's target score is n.
+    static ThreeSixtyLevel[] LevelData()
     {
         var levels = new ThreeSixtyLevel[Levels];
         for (int i = 0; i < Levels; i++)
-            levels[i] = new ThreeSixtyLevel { shapeType = (ShapeType)(i % 4), targetScore = firstTarget + i };
+            levels[i] = new ThreeSixtyLevel { shapeType = (ShapeType)(i % 4), targetScore = i + 1 };
         return levels;
     }
 }

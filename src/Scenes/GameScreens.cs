@@ -220,7 +220,7 @@ public static class GameScreens
         return status.gameObject;
     }
 
-    // Restart (endless), next level (won), replay and skip by video (lost), and back to the mode's home.
+    // Restart (endless, with the revival offer), next level (won), replay and skip by video (lost), and back to the mode's home.
     static GameObject BuildGameOverButtons(Transform holder)
     {
         var buttons = SceneKit.Rect("GameOverButtons", holder, 0, 0, 600, 500).gameObject.AddComponent<GameOverButtons>();
@@ -229,6 +229,7 @@ public static class GameScreens
         Button restart = SceneKit.Button(b, "RestartButton", null, 0, 0, null, 300, 150);
         restart.gameObject.AddComponent<RestartInfinityButton>().button = restart;
         buttons.restartInfinity = restart.gameObject;
+        RewardObjects.RevivalButton(restart.transform);
 
         Button next = SceneKit.Button(b, "NextLevelButton", null, 0, 0, null, 300, 150);
         next.gameObject.AddComponent<NextLevelButton>().playNextLevel = next;

@@ -1,7 +1,7 @@
 // Scene 0 (Scenes.Menu) in code: what the Unity scene file would hold.
 // The home (the game modes, the star balance, the settings, like, leaderboard and achievements buttons), the
-// settings and language views over it, the store (StoreObjects.cs) and the closed views that later steps fill (daily
-// challenge, wheel).
+// settings and language views over it, the store (StoreObjects.cs), and the rewards and offers with the daily challenge
+// and fortune wheel views (RewardObjects.cs).
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,14 +27,9 @@ public static class MenuScene
         Button storeButton = MenuButton(manager.homeCanvas.transform, "StoreButton", "store", -350, 850, manager.OpenStore);
         manager.storeView.warningSign = StoreObjects.Sign(storeButton.transform, 130, 50);
 
-        // the views of later steps, closed
-        manager.dailyChallengeView = SceneKit.Add<DailyChallengeView>("DailyChallengeView");
-        manager.dailyChallengeView.dailyChallengeCanvas = SceneKit.Canvas("DailyChallengeCanvas", 10, manager.dailyChallengeView.transform);
-        manager.dailyChallengeView.dailyChallengeCanvas.gameObject.SetActive(false);
-
-        manager.fortuneWheelView = SceneKit.Add<FortuneWheelView>("FortuneWheelView");
-        manager.fortuneWheelView.fortuneWheelCanvas = SceneKit.Canvas("FortuneWheelCanvas", 10, manager.fortuneWheelView.transform);
-        manager.fortuneWheelView.fortuneWheelCanvas.gameObject.SetActive(false);
+        // the rewards and offers (RewardObjects.cs): the video offer, the daily gift, the fortune wheel and daily challenge
+        // views (closed) with their buttons, the rate button
+        RewardObjects.Build(manager, buttons);
     }
 
     static Canvas BuildHome(MainMenuViewManager manager, Buttons buttons)

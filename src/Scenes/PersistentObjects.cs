@@ -78,8 +78,8 @@ public static class PersistentObjects
         controller.rewardedCurrency = DailyChallengeController.DAILY_CHALLENGE_SUCCESS_CURRENCY;
         controller.dailyChallenges = new[]
         {
+            Challenge("COMPLETE LEVEL 1", GameMode.LineVsBall, LevelType.Medium, 1),
             Challenge("COMPLETE LEVEL 3", GameMode.DunkBall, LevelType.Easy, 3),
-            Challenge("COMPLETE LEVEL 2", GameMode.LineVsBall, LevelType.Medium, 2),
             Challenge("COMPLETE LEVEL 4", GameMode.Degree360, LevelType.Easy, 4),
             Challenge("COMPLETE LEVEL 1", GameMode.DipDop, LevelType.Hard, 1),
         };

@@ -69,7 +69,7 @@ namespace Game.Tests
         {
             string[] shows = Shows(PlayerRun.Run("click PassTheLine; wait 1; click PlayButton; wait 9; show; click RestartButton; show"));
             Assert.Contains("text: BEST ", shows[1]);
-            Assert.Contains("buttons: GameOverHomeButton, RestartButton, GameOverBackButton", shows[1]);
+            Assert.Contains("buttons: GameOverHomeButton, RestartButton, RevivalButton, GameOverBackButton", shows[1]);
             Assert.Matches(@"buttons: PauseButton\r?\n", shows[2]);
 
             // a level ends won or lost as the line goes: next level after a win, replay after a loss

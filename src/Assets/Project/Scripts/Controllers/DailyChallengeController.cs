@@ -60,6 +60,7 @@ public class DailyChallengeController : MonoBehaviour
 
         if(isInDailyChallenge && Navigation.IsInMenuScene())
         {
+            isInDailyChallenge = false; // the challenge is over: its reward is offered once
             if(IsChallengeCompleted())
             {
                 string h1Text = Localize.GetTextValue(Localize.GetMemberName(() => Messages.congratulation));
