@@ -78,7 +78,7 @@ namespace Game.Tests
         [Fact]
         public void ARoundALevelAndAModeSwitchPrintTheirEvents()
         {
-            string output = PlayerRun.Run("wait 0.1; click DipDop; wait 1; click PlayButton; wait 8; click GameOverBackButton; wait 1; " +
+            string output = PlayerRun.Run("wait 0.1; click DipDop; wait 1; click PlayButton; wait 0.2; tap; wait 12; click GameOverBackButton; wait 1; " +
                                           "click LevelEasy1; wait 1; tap; wait 5");
             Assert.Contains("[Kochava] Mode Switched {\"Mode\":", output);
             Assert.Contains("[Kochava] dipdop_played", output);
