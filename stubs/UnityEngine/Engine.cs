@@ -77,18 +77,6 @@ namespace UnityEngine
         internal static Action<float, float> tweenTick;
         internal static Action frameEnd;
 
-        internal static void Reset()
-        {
-            foreach (GameObject go in gameObjects.ToArray()) go.destroyed = true;
-            foreach (MonoBehaviour b in behaviours) b.destroyed = true;
-            gameObjects = new List<GameObject>();
-            behaviours = new List<MonoBehaviour>();
-            coroutines = new List<Coroutine>();
-            invokes.Clear();
-            destroyQueue.Clear();
-            pendingScene = -1;
-        }
-
         internal static void Register(GameObject go) => gameObjects.Add(go);
 
         // ---- messages ----

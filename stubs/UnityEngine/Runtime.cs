@@ -88,12 +88,6 @@ namespace UnityEngine
             queuedKeys.Clear();
             queuedKeys.AddRange(later);
         }
-
-        internal static void Reset()
-        {
-            held = pressedThisFrame = releasedThisFrame = queuedPress = queuedRelease = false;
-            keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); queuedKeys.Clear();
-        }
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }

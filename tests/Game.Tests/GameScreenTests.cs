@@ -5,6 +5,7 @@ namespace Game.Tests
 {
     // The game scenes' shared screens: mode home, HUD, pause, game over and tutorial, through the player.
     // A PASS THE LINE run ends by itself: the line dies about 5 s after the last tap.
+    [Collection("The game's statics")]
     public class GameScreenTests
     {
         // The output of each `show`, in order.

@@ -8,6 +8,7 @@ namespace Game.Tests
 {
     // The store's jobs through the player, then the rules of the game's catalogue (IAPStoreCredits) they rest on.
     // In the store each item shows its price, "✓" when selected, or nothing (owned; a special's goal is in its popup).
+    [Collection("The game's statics")]
     public class StoreTests
     {
         // A data folder whose PlayerPrefs already hold these lines (the Soomla stand-in keeps balances there).
