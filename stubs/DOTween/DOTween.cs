@@ -12,17 +12,11 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce, Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
-    }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Unset, Linear, InOutSine, InQuad, OutQuad, OutCubic, OutQuart, OutExpo, OutElastic, OutBounce }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast, FastBeyond360, LocalAxisAdd }
     [Flags]
-    public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
+    public enum AxisConstraint { X = 2, Y = 4 }
 
     public abstract class Tween
     {
@@ -43,7 +37,7 @@ namespace DG.Tweening
         internal float Elapsed => isComplete ? FullDuration : completedLoops * duration + position;
 
         internal abstract void Startup();
-        // Sets the values at a point along start -> end (0..1; past 1 in later Incremental loops).
+        // Sets the values at a point along start -> end (0..1).
         internal abstract void Apply(float eased);
         internal virtual void LoopRestarted() { }
 
@@ -58,7 +52,6 @@ namespace DG.Tweening
             float u = duration > 0 ? position / duration : 1;
             bool backwards = loopType == LoopType.Yoyo && completedLoops % 2 == 1;
             float e = EaseManager.Evaluate(easeType, backwards ? 1 - u : u);
-            if (loopType == LoopType.Incremental && this is Tweener) e += completedLoops;
             Apply(e);
         }
 
@@ -300,52 +293,15 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.Linear: case Ease.Flash: case Ease.INTERNAL_Custom: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * PI / 2);
+                case Ease.Linear: return t;
                 case Ease.InOutSine: return -0.5f * ((float)Math.Cos(PI * t) - 1);
-                case Ease.InQuad: case Ease.InFlash: return t * t;
-                case Ease.Unset: case Ease.OutQuad: case Ease.OutFlash: return -t * (t - 2);
-                case Ease.InOutQuad: case Ease.InOutFlash: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
-                case Ease.InCubic: return t * t * t;
+                case Ease.InQuad: return t * t;
+                case Ease.Unset: case Ease.OutQuad: return -t * (t - 2);
                 case Ease.OutCubic: t -= 1; return t * t * t + 1;
-                case Ease.InOutCubic: if (t < 0.5f) return 4 * t * t * t; t = 2 * t - 2; return 0.5f * t * t * t + 1;
-                case Ease.InQuart: return t * t * t * t;
                 case Ease.OutQuart: t -= 1; return 1 - t * t * t * t;
-                case Ease.InOutQuart: if (t < 0.5f) return 8 * t * t * t * t; t -= 1; return 1 - 8 * t * t * t * t;
-                case Ease.InQuint: return t * t * t * t * t;
-                case Ease.OutQuint: t -= 1; return t * t * t * t * t + 1;
-                case Ease.InOutQuint: if (t < 0.5f) return 16 * t * t * t * t * t; t -= 1; return 16 * t * t * t * t * t + 1;
-                case Ease.InExpo: return t <= 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
                 case Ease.OutExpo: return t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);
-                case Ease.InOutExpo:
-                    if (t <= 0) return 0;
-                    if (t >= 1) return 1;
-                    return t < 0.5f ? 0.5f * (float)Math.Pow(2, 20 * t - 10) : 0.5f * (2 - (float)Math.Pow(2, -20 * t + 10));
-                case Ease.InCirc: return 1 - (float)Math.Sqrt(1 - t * t);
-                case Ease.OutCirc: t -= 1; return (float)Math.Sqrt(1 - t * t);
-                case Ease.InOutCirc:
-                    if (t < 0.5f) return 0.5f * (1 - (float)Math.Sqrt(1 - 4 * t * t));
-                    t = 2 * t - 2; return 0.5f * ((float)Math.Sqrt(1 - t * t) + 1);
-                case Ease.InElastic: return t <= 0 || t >= 1 ? t : -Elastic(t - 1, 10, 0.3f);
                 case Ease.OutElastic: return t <= 0 || t >= 1 ? t : Elastic(t, -10, 0.3f) + 1;
-                case Ease.InOutElastic:
-                    if (t <= 0 || t >= 1) return t;
-                    t = 2 * t - 1;
-                    return t < 0 ? -0.5f * Elastic(t, 10, 0.45f) : 0.5f * Elastic(t, -10, 0.45f) + 1;
-                case Ease.InBack: return t * t * ((S + 1) * t - S);
-                case Ease.OutBack: t -= 1; return t * t * ((S + 1) * t + S) + 1;
-                case Ease.InOutBack:
-                {
-                    const float s2 = S * 1.525f;
-                    t *= 2;
-                    if (t < 1) return 0.5f * (t * t * ((s2 + 1) * t - s2));
-                    t -= 2; return 0.5f * (t * t * ((s2 + 1) * t + s2) + 2);
-                }
-                case Ease.InBounce: return 1 - OutBounce(1 - t);
                 case Ease.OutBounce: return OutBounce(t);
-                case Ease.InOutBounce: return t < 0.5f ? 0.5f * (1 - OutBounce(1 - 2 * t)) : 0.5f * OutBounce(2 * t - 1) + 0.5f;
-                case Ease.INTERNAL_Zero: return 1;
             }
             return t;
         }

@@ -89,7 +89,7 @@ namespace DG.Tweening
             Rotate(target, () => target.localRotation, q => target.localRotation = q, endValue, duration, mode);
 
         // Fast: to the end angles by the shortest way; FastBeyond360: through every degree between the Euler angles;
-        // the AxisAdd modes: endValue is an amount added around the local or world axes.
+        // LocalAxisAdd: endValue is an amount added around the local axes.
         static Tweener Rotate(Transform target, Func<Quaternion> getter, Action<Quaternion> setter, Vector3 endValue, float duration, RotateMode mode)
         {
             Quaternion startRotation = default;
@@ -104,7 +104,6 @@ namespace DG.Tweening
             }, e =>
             {
                 if (mode == RotateMode.LocalAxisAdd) setter(startRotation * Quaternion.Euler(endValue * e));
-                else if (mode == RotateMode.WorldAxisAdd) setter(Quaternion.Euler(endValue * e) * startRotation);
                 else setter(Quaternion.Euler(start + change * e));
             });
         }

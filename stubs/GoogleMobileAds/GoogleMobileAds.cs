@@ -22,7 +22,7 @@ namespace GoogleMobileAds.Api
         AdSize() { }
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class Reward : EventArgs { }
 

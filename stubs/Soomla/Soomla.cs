@@ -20,13 +20,9 @@ namespace Soomla.Store
 
     public abstract class VirtualItem
     {
-        public readonly string Name;
-        public readonly string Description;
         public readonly string ID;
         protected VirtualItem(string name, string description, string itemId)
         {
-            Name = name;
-            Description = description;
             ID = itemId;
         }
     }
@@ -88,11 +84,9 @@ namespace Soomla.Store
 
     public class MarketItem
     {
-        public readonly string ProductId;
         public readonly double Price;
         public MarketItem(string productId, double price)
         {
-            ProductId = productId;
             Price = price;
         }
     }
@@ -212,9 +206,7 @@ namespace Soomla.Store
             else ChangeBalance(item, -amount);
         }
 
-        public static void BuyItem(string itemId) => BuyItem(itemId, "");
-
-        public static void BuyItem(string itemId, string payload)
+        public static void BuyItem(string itemId)
         {
             if (!(StoreInfo.GetItemByItemId(itemId) is PurchasableVirtualItem item))
                 throw new VirtualItemNotFoundException(itemId);
@@ -239,7 +231,7 @@ namespace Soomla.Store
             TakeItem(price.TargetItemId, price.Amount);
             GiveItem(itemId, 1);
             Debug.Log("[Soomla] bought " + itemId + " for " + price.Amount + " " + price.TargetItemId);
-            StoreEvents.ItemPurchased(item, payload ?? "");
+            StoreEvents.ItemPurchased(item, "");
         }
 
         static void ChangeBalance(VirtualItem item, int amount)

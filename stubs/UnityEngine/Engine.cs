@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal string methodName;
         internal bool done;
         internal object waitFor;
         internal float resumeTime;
@@ -28,41 +27,14 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
-        public override bool keepWaiting => Time.unscaledTime < until;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1 : 0;
     }
 
     internal static class Engine
     {
-        internal enum Phase { Update, Fixed, EndOfFrame }
+        internal enum Phase { Update, EndOfFrame }
 
         internal static List<GameObject> gameObjects = new List<GameObject>();
         static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -227,10 +199,10 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
-            var co = new Coroutine { routine = routine, owner = owner, methodName = methodName };
+            var co = new Coroutine { routine = routine, owner = owner };
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -261,11 +233,9 @@ namespace UnityEngine
             {
                 case WaitForSeconds ws: co.resumeTime = Time.time + ws.seconds; co.waitFor = ws; break;
                 case WaitForEndOfFrame _: co.phase = Phase.EndOfFrame; co.resumeFrame = inFrame ? Time.frameCount : Time.frameCount + 1; break;
-                case WaitForFixedUpdate _: co.phase = Phase.Fixed; break;
                 case Coroutine c: co.waitFor = c; break;
                 case CustomYieldInstruction cy: co.waitFor = cy; break;
                 case IEnumerator e: co.waitFor = StartCoroutine(co.owner, e); break;
-                case AsyncOperation op: co.waitFor = op; break;
             }
         }
 
@@ -277,7 +247,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return Time.time >= co.resumeTime;
                 case Coroutine c: return c.done;
                 case CustomYieldInstruction cy: return !cy.keepWaiting;
-                case AsyncOperation op: return op.isDone;
             }
             return true;
         }
@@ -300,10 +269,6 @@ namespace UnityEngine
         }
         internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine) =>
             StopCoroutine(owner, coroutines.FirstOrDefault(c => c.owner == owner && c.routine == routine));
-        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, owner) && c.methodName == methodName).ToList()) StopCoroutine(owner, c);
-        }
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, owner)).ToList()) StopCoroutine(owner, c);
@@ -313,8 +278,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate) => invokes.Add((owner, method, Time.time + time, rate));
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 
         static void PumpInvokes()
         {
@@ -362,7 +325,6 @@ namespace UnityEngine
             float dt = 1f / 60f;
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
-            Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
@@ -375,7 +337,6 @@ namespace UnityEngine
                 Time.deltaTime = Time.fixedDeltaTime;
                 ForEachLive("FixedUpdate");
                 physicsStep?.Invoke(Time.fixedDeltaTime);
-                PumpCoroutines(Phase.Fixed);
                 Time.deltaTime = frameDelta;
             }
             ForEachLive("Update");
@@ -405,7 +366,6 @@ namespace UnityEngine
             gameObjects.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
             activeScene = index;
-            Time.timeSinceLevelLoadStart = Time.time;
             int first = gameObjects.Count;
             loading = true;
             try { buildList[index].build(); }
@@ -419,7 +379,7 @@ namespace UnityEngine
     // Instantiate: clones a hierarchy with its serialized fields, pointing references inside it at the clone.
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool place = false, Vector3 position = default, Quaternion rotation = default)
+        internal static Object Instantiate(Object original, Transform parent)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             if (!(original is GameObject) && !(original is Component))
@@ -440,7 +400,6 @@ namespace UnityEngine
                 clone.transformComponent.parentRef = parent;
                 parent.childList.Add(clone.transformComponent);
             }
-            if (place) { clone.transform.position = position; clone.transform.rotation = rotation; }
             if (clone.activeInHierarchy) Engine.Activate(clone);
             return map[original];
         }

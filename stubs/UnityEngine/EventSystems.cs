@@ -12,25 +12,13 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        readonly EventSystem m_EventSystem;
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public enum InputButton { Left, Right, Middle }
-        public int pointerId;
-        public Vector2 position;
-        public Vector2 pressPosition;
+        public enum InputButton { Left }
         public InputButton button = InputButton.Left;
         public GameObject pointerPress;
-        public GameObject rawPointerPress;
         public GameObject pointerClick;
         public bool eligibleForClick;
-        public int clickCount;
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -109,9 +97,7 @@ namespace UnityEngine.EventSystems
         void ClickNow(GameObject target)
         {
             if (target == null) return;
-            Vector2 at = target.transform is RectTransform rt ? rt.WorldRect().center : (Vector2)Input.mousePosition;
-            var data = new PointerEventData(this) { pointerId = -1, position = at, pressPosition = at, eligibleForClick = true, clickCount = 1 };
-            data.rawPointerPress = target;
+            var data = new PointerEventData { eligibleForClick = true };
             data.pointerPress = ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             ExecuteHierarchy<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             data.pointerClick = ExecuteHierarchy<IPointerClickHandler>(target, h => h.OnPointerClick(data));
@@ -121,11 +107,10 @@ namespace UnityEngine.EventSystems
         // (or else the click handler) is the one pressed.
         void Press(Vector2 position)
         {
-            var data = new PointerEventData(this) { pointerId = -1, position = position, pressPosition = position, eligibleForClick = true };
+            var data = new PointerEventData { eligibleForClick = true };
             GameObject over = Raycast(position);
             if (over != null)
             {
-                data.rawPointerPress = over;
                 GameObject pressed = ExecuteHierarchy<IPointerDownHandler>(over, h => h.OnPointerDown(data));
                 data.pointerClick = GetEventHandler<IPointerClickHandler>(over);
                 data.pointerPress = pressed != null ? pressed : data.pointerClick;
@@ -139,13 +124,11 @@ namespace UnityEngine.EventSystems
             PointerEventData data = press;
             press = null;
             if (data == null) return;
-            data.position = position;
             Execute<IPointerUpHandler>(data.pointerPress, h => h.OnPointerUp(data));
             GameObject over = Raycast(position);
             GameObject upClick = over == null ? null : GetEventHandler<IPointerClickHandler>(over);
             if (data.eligibleForClick && data.pointerClick != null && data.pointerClick == upClick)
             {
-                data.clickCount = 1;
                 Execute<IPointerClickHandler>(data.pointerClick, h => h.OnPointerClick(data));
             }
         }

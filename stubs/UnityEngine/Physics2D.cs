@@ -10,13 +10,12 @@ namespace UnityEngine
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
     public enum ForceMode2D { Force = 0, Impulse = 1 }
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
 
     public class PhysicsMaterial2D : Object
     {
         public float bounciness { get; set; }
         public float friction { get; set; } = 0.4f;
-        public PhysicsMaterial2D() { }
         public PhysicsMaterial2D(string name) { this.name = name; }
     }
 
@@ -66,7 +65,6 @@ namespace UnityEngine
             get => transform.eulerAngles.z;
             set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); }
         }
-        public Vector2 worldCenterOfMass => position;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
@@ -76,7 +74,6 @@ namespace UnityEngine
         }
         public void AddRelativeForce(Vector2 relativeForce, ForceMode2D mode = ForceMode2D.Force) =>
             AddForce(Physics2D.Rotate(relativeForce, rotation), mode);
-        public void MovePosition(Vector2 position) => movePosition = position;
         public void MoveRotation(float angle) => moveRotation = angle;
     }
 
@@ -96,20 +93,6 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public PhysicsMaterial2D sharedMaterial { get; set; }
-
-        // Unity attaches a collider to the nearest Rigidbody2D on its GameObject or above it.
-        public Rigidbody2D attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody2D rb = t.gameObject.GetComponent<Rigidbody2D>();
-                    if (rb != null) return rb;
-                }
-                return null;
-            }
-        }
 
         // The shape in world space: convex pieces (1 point = circle, 2 = segment, 4 = box) rounded by a radius;
         // size is the shape's smallest extent (how far it may move in one substep).
@@ -173,7 +156,6 @@ namespace UnityEngine
         public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get; internal set; }
         public Rigidbody2D otherRigidbody { get; internal set; }
-        public bool enabled => true;
     }
 
     // What OnCollision*2D receives: collider is the other side, otherCollider this side.
@@ -184,18 +166,8 @@ namespace UnityEngine
         public Rigidbody2D rigidbody { get; internal set; }
         public Rigidbody2D otherRigidbody { get; internal set; }
         public Vector2 relativeVelocity { get; internal set; }
-        public bool enabled => true;
         public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
-        public int contactCount => contacts.Length;
-        public ContactPoint2D GetContact(int index) => contacts[index];
-        public int GetContacts(ContactPoint2D[] into)
-        {
-            int n = Math.Min(into.Length, contacts.Length);
-            Array.Copy(contacts, into, n);
-            return n;
-        }
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
-        public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
     }
 
     public struct RaycastHit2D
@@ -206,17 +178,6 @@ namespace UnityEngine
         public Vector2 centroid { get; internal set; }
         public float distance { get; internal set; }
         public float fraction { get; internal set; }
-        public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public Transform transform
-        {
-            get
-            {
-                if (collider == null) return null;
-                Rigidbody2D rb = collider.attachedRigidbody;
-                return rb != null ? rb.transform : collider.transform;
-            }
-        }
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     // 3D physics: only the layer matrix the layer managers set. Nothing in the game has 3D bodies.
@@ -228,6 +189,5 @@ namespace UnityEngine
             if (ignore) { ignored[layer1] |= 1 << layer2; ignored[layer2] |= 1 << layer1; }
             else { ignored[layer1] &= ~(1 << layer2); ignored[layer2] &= ~(1 << layer1); }
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => (ignored[layer1] & (1 << layer2)) != 0;
     }
 }

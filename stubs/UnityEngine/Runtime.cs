@@ -15,33 +15,24 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1f / 60f;
         public static float unscaledDeltaTime { get; internal set; } = 1f / 60f;
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float fixedTime => time;
-        public static float smoothDeltaTime => deltaTime;
-        internal static float timeSinceLevelLoadStart;
-        public static float timeSinceLevelLoad => time - timeSinceLevelLoadStart;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 1f / 60f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
     }
 
-    public enum KeyCode { None, Escape, Space, Return, Backspace, C, A, B, D, S, W, Mouse0 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { Escape, C }
+    public enum TouchPhase { Began, Stationary, Ended }
     public struct Touch
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
     {
         static bool held, pressedThisFrame, releasedThisFrame, queuedPress, queuedRelease;
-        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
         static readonly List<(KeyCode key, bool down)> queuedKeys = new List<(KeyCode, bool)>();
 
         public static Vector3 mousePosition { get; internal set; } = new Vector3(540, 960, 0);
@@ -50,18 +41,12 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && (held || pressedThisFrame);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
-        public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
-        public static bool anyKey => held || keysHeld.Count > 0;
-        public static bool anyKeyDown => pressedThisFrame || keysDown.Count > 0;
-        public static bool touchSupported => true;
-        public static bool multiTouchEnabled { get; set; }
         public static int touchCount => held || pressedThisFrame || releasedThisFrame ? 1 : 0;
-        public static Touch GetTouch(int index) => touches[index];
         public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[]
         {
             new Touch
             {
-                fingerId = 0, position = mousePosition, tapCount = 1,
+                fingerId = 0, position = mousePosition,
                 phase = pressedThisFrame ? TouchPhase.Began : releasedThisFrame ? TouchPhase.Ended : TouchPhase.Stationary
             }
         };
@@ -81,8 +66,8 @@ namespace UnityEngine
             var later = new List<(KeyCode, bool)>();
             foreach (var (key, down) in queuedKeys)
             {
-                if (down && !keysDown.Contains(key) && !keysUp.Contains(key)) { keysDown.Add(key); keysHeld.Add(key); }
-                else if (!down && !keysDown.Contains(key) && !keysUp.Contains(key)) { keysUp.Add(key); keysHeld.Remove(key); }
+                if (down && !keysDown.Contains(key) && !keysUp.Contains(key)) { keysDown.Add(key); }
+                else if (!down && !keysDown.Contains(key) && !keysUp.Contains(key)) { keysUp.Add(key); }
                 else later.Add((key, down));
             }
             queuedKeys.Clear();
@@ -90,32 +75,15 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
-    public enum SystemLanguage { Arabic, Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish, Turkish, Unknown }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum SystemLanguage { English }
 
     public static class Application
     {
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public static event LogCallback logMessageReceived;
-        internal static void RaiseLog(string message, string stack, LogType type) => logMessageReceived?.Invoke(message, stack, type);
-
         internal static string dataPath_ = Path.Combine(Path.GetTempPath(), "program-player");
         public static string persistentDataPath => dataPath_;
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
-        public static bool isPlaying => true;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0";
         public static string identifier => "com.program.game";
-        public static string productName => "Program";
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = 60;
-        public static bool runInBackground { get; set; }
         internal static bool quitRequested;
 
         public static void OpenURL(string url) => Console.WriteLine("[OpenURL] " + url);
@@ -128,29 +96,18 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild => true;
-        static void Write(string prefix, object message, LogType type)
+        static void Write(string prefix, object message)
         {
             string text = message?.ToString() ?? "Null";
             Console.WriteLine(prefix + text);
-            Application.RaiseLog(text, "", type);
         }
-        public static void Log(object message) => Write("", message, LogType.Log);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Write("[Warning] ", message, LogType.Warning);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogError(object message) => Write("[Error] ", message, LogType.Error);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void Log(object message) => Write("", message);
+        public static void LogWarning(object message) => Write("[Warning] ", message);
+        public static void LogError(object message) => Write("[Error] ", message);
         public static void LogException(Exception e)
         {
             Console.WriteLine("[Exception] " + e);
-            Application.RaiseLog(e.Message, e.StackTrace ?? "", LogType.Exception);
         }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c = default, float duration = 0) { }
-        public static void DrawRay(Vector3 a, Vector3 d, Color c = default, float duration = 0) { }
-        public static void Break() { }
     }
 
     public static class PlayerPrefs
@@ -199,9 +156,7 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
         public static void DeleteAll() { Values.Clear(); dirty = true; }
-        public static void Save() { dirty = true; Flush(); }
 
         internal static void Flush()
         {
@@ -224,7 +179,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public TextAsset(string text) { this.text = text; }
     }
 
@@ -240,7 +194,6 @@ namespace UnityEngine
             return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name);
         }
 
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
@@ -252,40 +205,20 @@ namespace UnityEngine
             if (type == typeof(AudioClip)) return new AudioClip { name = name };
             return new TextAsset(File.ReadAllText(file)) { name = name };
         }
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string dir = Path.Combine(Root, path);
-            if (!Directory.Exists(dir)) return new T[0];
-            return Directory.GetFiles(dir).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray();
-        }
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
     public static class Screen
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static float dpi => 420;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
     // An orthographic camera looking down z: screen pixels (1080 x 1920) map onto the box of orthographicSize around it.
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
-        public float fieldOfView = 60;
         public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
-        public int cullingMask = -1;
-        public float depth;
         public float aspect => (float)Screen.width / Screen.height;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 
@@ -300,12 +233,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3((w.x - c.x) / UnitsPerPixel + Screen.width / 2f, (w.y - c.y) / UnitsPerPixel + Screen.height / 2f, w.z - c.z);
         }
-        public Vector3 WorldToViewportPoint(Vector3 w)
-        {
-            Vector3 s = WorldToScreenPoint(w);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -313,23 +240,17 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
     }
 
     // What the player (stubs/Player) and the tests drive: the build list, the data folder, frames and input.
@@ -361,21 +282,18 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public int buildIndex { get; }
         public string name { get; }
         internal Scene(int index, string name) { buildIndex = index; this.name = name; }
-        public bool IsValid() => buildIndex >= 0;
-        public bool isLoaded => IsValid();
     }
 
     public static class SceneManager
     {
         public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCountInBuildSettings => Engine.buildList.Count;
         public static Scene GetActiveScene() =>
             Engine.activeScene < 0 ? new Scene(-1, "") : new Scene(Engine.activeScene, Engine.buildList[Engine.activeScene].name);
         public static void LoadScene(int sceneBuildIndex)
@@ -387,12 +305,6 @@ namespace UnityEngine.SceneManagement
             }
             if (Engine.inFrame) Engine.pendingScene = sceneBuildIndex;
             else Engine.LoadNow(sceneBuildIndex);
-        }
-        public static void LoadScene(string sceneName) => LoadScene(Engine.buildList.FindIndex(s => s.name == sceneName));
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            LoadScene(sceneBuildIndex);
-            return new AsyncOperation();
         }
         internal static void RaiseSceneLoaded(Scene scene)
         {

@@ -44,7 +44,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Filled }
 
         public Sprite sprite;
         public Type type = Type.Simple;
@@ -66,7 +66,7 @@ namespace UnityEngine.UI
     // Selectable takes pointer down and up as Unity's does, so a press on a button stops there.
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { None, ColorTint }
 
         public bool interactable = true;
         public Transition transition = Transition.ColorTint;
@@ -98,7 +98,7 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
 
         public ScaleMode uiScaleMode = ScaleMode.ConstantPixelSize;
         public Vector2 referenceResolution = new Vector2(800, 600);
@@ -108,7 +108,7 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : UIBehaviour
     {
-        public enum BlockingObjects { None, TwoD, ThreeD, All }
+        public enum BlockingObjects { None }
 
         public bool ignoreReversedGraphics = true;
         public BlockingObjects blockingObjects = BlockingObjects.None;

@@ -3,7 +3,7 @@
 // then gives a blank texture; playing prints a line. A URL that can't be opened never gets prepared.
 namespace UnityEngine.Video
 {
-    public enum VideoSource { VideoClip, Url }
+    public enum VideoSource { Url = 1 }
 
     public class VideoPlayer : Behaviour
     {

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { Low = 0, Normal = 2 }
 
     public class WWW : CustomYieldInstruction
     {
