@@ -1,5 +1,4 @@
 public enum RevivalType
 {
-	None,
-	RewardVideo
+	None
 }
