@@ -15,13 +15,19 @@ public class LineVsBlocksCircleObstacle : MonoBehaviour
 
     public void DestroyCircle()
     {
+        PlayDestroyParticle(transform);
+
+        gameObject.SetActive(false);
+    }
+
+    // The white burst from the mode's particle pool where a circle, or the killer rocket, is destroyed
+    public static void PlayDestroyParticle(Transform at)
+    {
         GameObject go = LineVsBlocksPlatformManager.Instance.particlePooler.PoolFirstPrefab();
-        go.transform.position = transform.position;
+        go.transform.position = at.position;
         ParticleSystem.MainModule mainModule = go.GetComponent<ParticleSystem>().main;
         mainModule.startColor = Color.white;
         go.SetActive(true);
         go.GetComponent<ParticleSystem>().Play();
-
-        gameObject.SetActive(false);
     }
 }

@@ -14,12 +14,7 @@ public class LineVsBlocksKillerRocket : MonoBehaviour
 
     public void ShowDestroyAnimation()
     {
-        GameObject go = LineVsBlocksPlatformManager.Instance.particlePooler.PoolFirstPrefab();
-        go.transform.position = transform.position;
-        ParticleSystem.MainModule mainModule = go.GetComponent<ParticleSystem>().main;
-        mainModule.startColor = Color.white;
-        go.SetActive(true);
-        go.GetComponent<ParticleSystem>().Play();
+        LineVsBlocksCircleObstacle.PlayDestroyParticle(transform);
 
         gameObject.SetActive(false);
     }
