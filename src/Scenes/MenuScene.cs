@@ -10,7 +10,7 @@ public static class MenuScene
 {
     public static void Build()
     {
-        PersistentObjects.Build(); // once: they outlive every later load of the menu
+        PersistentObjects.Build(); // they outlive every later load of the menu (built once; Localize and SoundManager at each load)
 
         SceneKit.EventSystem();
         SceneKit.Camera();

@@ -1,6 +1,7 @@
 // The objects that live for the whole run: built once, at the first load of the menu, and kept through every scene
-// load with DontDestroyOnLoad (Navigation with its loading panel, Localize, SoundManager, Notification with all its
-// popups, DailyChallengeController, the ads, analytics and the services the scripts reach from any scene).
+// load with DontDestroyOnLoad (Navigation with its loading panel, Notification with all its popups,
+// DailyChallengeController, the ads, analytics and the services the scripts reach from any scene). Localize and
+// SoundManager, kept through the game scenes too, are built again at every load of the menu.
 using KochavaAnalytics;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,9 +9,18 @@ using UnityEngine.UI;
 public static class PersistentObjects
 {
     public static GameObject Root;
+    static GameObject savedChoices;
 
     public static void Build()
     {
+        // they read the saved language, sound and music when they wake, so the menu's reload after Reset game data
+        // shows what is saved then
+        Object.DestroyImmediate(savedChoices);
+        savedChoices = SceneKit.Object("SavedChoices");
+        Object.DontDestroyOnLoad(savedChoices);
+        SceneKit.Add<Localize>("Localize", savedChoices.transform);
+        BuildSoundManager(savedChoices.transform);
+
         if (Root != null)
             return;
 
@@ -18,8 +28,6 @@ public static class PersistentObjects
         Object.DontDestroyOnLoad(Root);
         Transform root = Root.transform;
 
-        SceneKit.Add<Localize>("Localize", root);
-        BuildSoundManager(root);
         BuildNavigation(root);
         BuildNotification(root);
         BuildDailyChallengeController(root);

@@ -28,16 +28,21 @@ namespace Game.Tests
         public void SettingsHoldAfterARestartUntilTheGameDataIsReset()
         {
             string data = PlayerRun.NewDataFolder();
-            PlayerRun.Run("wait 0.1; click SettingsButton; click SoundButton; click MusicButton; click VibrationButton; click Track3", data);
+            PlayerRun.Run("wait 0.1; click SettingsButton; click SoundButton; click MusicButton; click VibrationButton; click Track3; " +
+                          "click LanguageButton; click French", data);
 
-            string output = PlayerRun.Run("wait 0.1; click SettingsButton; click MusicButton; click VibrationButton; wait 1; show; click ResetGameDataButton; wait 1", data);
-            Assert.Contains("SoundButton [sound_off], MusicButton [music_on]", output);
-            Assert.Contains("audio: track_background_2", output);
-            Assert.Contains("[Android] vibrate", output); // vibration was off, the click turned it on
+            string output = PlayerRun.Run("wait 0.1; click SettingsButton; click MusicButton; click VibrationButton; wait 1; show; " +
+                                          "click ResetGameDataButton; wait 1; click SettingsButton; wait 0.1; show", data);
+            string[] shows = output.Split("> show");
+            Assert.Contains("SoundButton [sound_off], MusicButton [music_on]", shows[1]);
+            Assert.Contains("audio: track_background_2", shows[1]);
+            Assert.Contains("text: RÉGLAGES", shows[1]);
+            Assert.Contains("[Android] vibrate", shows[0]); // vibration was off, the click turned it on
 
-            output = PlayerRun.Run("wait 0.1; click SettingsButton; wait 0.1; show", data);
-            Assert.Contains("SoundButton [sound_on], MusicButton [music_on]", output);
-            Assert.Contains("audio: track_background_0", output);
+            // the reloaded menu shows what is saved after the reset: the defaults, with no restart
+            Assert.Contains("SoundButton [sound_on], MusicButton [music_on]", shows[2]);
+            Assert.Contains("audio: track_background_0", shows[2]);
+            Assert.Contains("text: SETTINGS", shows[2]);
             Assert.DoesNotContain("[Exception]", output);
         }
 
