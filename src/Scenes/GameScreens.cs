@@ -66,7 +66,7 @@ public static class GameScreens
         prefabs.gamePlayView_GameCurrencyInfo = prefabs.gameOverView_GameCurrencyInfo = BuildCurrencyInfo(holder);
 
         var scoreInfo = SceneKit.Rect("GameScoreInfo", holder, 0, 0, 250, 100).gameObject.AddComponent<GameScoreInfo>();
-        scoreInfo.score = SceneKit.Text(scoreInfo.transform, "Score", "", 0, 0, 250, 100);
+        scoreInfo.score = SceneKit.Text(scoreInfo.transform, "Score", "0", 0, 0, 250, 100);
         prefabs.gamePlayView_GameScoreInfo = scoreInfo.gameObject;
 
         Button pause = ChildButton(holder, "Pause", "PauseButton", 150, 150);

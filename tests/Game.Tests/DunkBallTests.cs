@@ -35,6 +35,7 @@ namespace Game.Tests
             Assert.DoesNotContain("[Exception]", output);
             string[] shows = Shows(output);
             int won = Enumerable.Range(0, 20).First(i => shows[3 * i + 3].Contains("text: success"));
+            Assert.All(Enumerable.Range(0, won + 1), i => Assert.Contains("text: 0/1", shows[3 * i + 1])); // the HUD starts at score/target
             return (Enumerable.Range(0, won + 1).Select(i => shows.Skip(3 * i + 1).Take(3).ToArray()).ToArray(), output.Substring(output.LastIndexOf("> click ReplayButton")));
         }
 

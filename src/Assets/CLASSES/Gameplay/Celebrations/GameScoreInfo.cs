@@ -17,7 +17,9 @@ public class GameScoreInfo : MonoBehaviour
     {
         GameEvents.OnScoreIncreased += OnScoreIncreased;
 
-        OnScoreIncreased();
+        // a level's own text (DUNK BALL's, BUMPY WHEEL's "score/target") is written before the HUD is shown; the others start at "0"
+        if (!LevelManager.IsInLevel)
+            OnScoreIncreased();
     }
     #endregion
 
