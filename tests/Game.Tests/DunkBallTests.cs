@@ -89,7 +89,7 @@ namespace Game.Tests
             // One tap pushes the ball down into the right wall's fourth bar, where it scores if it does not kill.
             foreach (string[] attempt in PlayLevelUntilWon("LevelMedium1", 0.85f).attempts)
             {
-                Match score = Regex.Match(attempt[1], @"text: (\d+)/1");
+                Match score = Regex.Match(attempt[1], @"text: ([1-9]\d*)/1"); // 0/1 until it scores
                 if (score.Success) Assert.Equal(RightBar(attempt[0], 3), int.Parse(score.Groups[1].Value));
             }
         }
