@@ -126,7 +126,7 @@ public class Localize : MonoBehaviour
 
     public static string GetTextWithVariableKey(string key)
     {
-        string keyValue = GetMemberName(() => key);
+        string keyValue = key;
         return currentLanguageKeyPair[keyValue];
     }
 
@@ -161,7 +161,7 @@ public class Localize : MonoBehaviour
 
     static string GetPath()
     {
-        return Application.persistentDataPath + currentLanguage + ".csv";
+        return Application.persistentDataPath + "/" + currentLanguage + ".csv";
     }
 
 }
