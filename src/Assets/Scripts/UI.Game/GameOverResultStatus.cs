@@ -28,6 +28,8 @@ public class GameOverResultStatus : MonoBehaviour
         infiniteResultStatus.SetActive(false);
 		levelResultStatus.SetActive(false);
         medalAnim.gameObject.SetActive(false);
+        newHighScore.SetActive(false);
+        levelFailMedal.SetActive(false);
 
         switch (GameManager.GamePlayType)
 		{
