@@ -395,7 +395,7 @@ public class Notification : MonoBehaviour
     {
         switch (currentNotificationType)
         {
-            case NotificationType.RevivalCancel:
+            case NotificationType.RevivalOffer:
                 GameEvents.OnRevivalDeclined();
                 ClosePopup();
                 break;
@@ -444,6 +444,8 @@ public class Notification : MonoBehaviour
             {
                 Instance.parentProgressBar.SetActive(false);
                 isProgressbarOpened = false;
+
+                if (!isNotificationOpened) Instance.canvas.SetActive(false);
             });
         }
     }

@@ -22,6 +22,7 @@ public class NotificationButton : MonoBehaviour, IPointerUpHandler
     private void OnDisable()
     {
         button.onClick.RemoveListener(ButtonAction);
+        isPlayPressed = false;
     }
 
     public void ButtonAction()
