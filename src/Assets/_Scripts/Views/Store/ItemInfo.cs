@@ -45,6 +45,7 @@ public class ItemInfo : MonoBehaviour
     public int scoreXorMore = -1;
     public int playNGames = -1;
     private Tween scaleTween;
+    private Sequence sequence;
     private RectTransform lockHolderRect;
     private Image lockHolderImage;
     private Vector3 lockHolderOriginalScale;
@@ -86,6 +87,7 @@ public class ItemInfo : MonoBehaviour
         GameEvents.OnItemSelect -= SetArtworks;
         Soomla.Store.StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
         scaleTween.Kill();
+        sequence.Kill();
         lockHolderRect.localScale = lockHolderOriginalScale;
     }
 
@@ -103,7 +105,8 @@ public class ItemInfo : MonoBehaviour
     {
         characterImage.transform.localPosition = PV.V_0_0_0;
         float time = 0.15f;
-        var sequence = DOTween.Sequence();
+        sequence.Kill();
+        sequence = DOTween.Sequence();
         sequence.Append(characterImage.transform.DOLocalMoveY(10, time));
         sequence.Append(characterImage.transform.DOLocalMoveY(0, time));
         sequence.Append(characterImage.transform.DOLocalMoveY(10, time));
