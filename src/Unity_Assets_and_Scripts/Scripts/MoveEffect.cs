@@ -43,7 +43,7 @@ public class MoveEffect : MonoBehaviour
         {
             moveTween = rect.DOLocalMoveX(endValue, duration).SetEase(ease).SetUpdate(isIndependentUpdate).OnComplete(() =>
             {
-                rect.DOLocalMoveX(-endValue, duration).SetEase(ease).SetUpdate(isIndependentUpdate);
+                moveTween = rect.DOLocalMoveX(-endValue, duration).SetEase(ease).SetUpdate(isIndependentUpdate);
             });
         }
         else if (axis == AxisConstraint.Y)
@@ -66,6 +66,7 @@ public class MoveEffect : MonoBehaviour
 
     void OnDisable()
     {
+        CancelInvoke("PlayRandomTween");
         moveTween.Kill();
         rect.anchoredPosition3D = originalPosition;
     }
