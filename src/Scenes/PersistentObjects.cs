@@ -61,7 +61,7 @@ public static class PersistentObjects
         foreach (System.Reflection.FieldInfo field in typeof(SoundManager).GetFields(System.Reflection.BindingFlags.Instance
                      | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
             if (field.FieldType == typeof(AudioClip))
-                field.SetValue(soundManager, new AudioClip { name = field.Name });
+                field.SetValue(soundManager, AudioClip.Create(field.Name, 1, 1, 44100, false));
 
         soundManager.fxOnSprite = SceneKit.Sprite("sound_on");
         soundManager.fxOffSprite = SceneKit.Sprite("sound_off");

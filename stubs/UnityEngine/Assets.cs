@@ -15,7 +15,11 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
     public class Sprite : Object { }
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        internal AudioClip() { }
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name };
+    }
 
     public class Renderer : Component
     {
