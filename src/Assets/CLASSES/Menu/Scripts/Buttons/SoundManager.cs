@@ -196,6 +196,7 @@ public class SoundManager : MonoBehaviour
         else
         {
             Instance.musicSource.Stop();
+            Instance.suspenseMusicSource.Stop();
         }
     }
     #endregion
