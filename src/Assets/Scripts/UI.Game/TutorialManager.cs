@@ -61,6 +61,8 @@ public class GamePlayTutorial : MonoBehaviour
 
 		tutorial1.gameObject.SetActive(true);
 		tutorial2.gameObject.SetActive(true);
+		tutorialText1.gameObject.SetActive(true);
+		tutorialText2.gameObject.SetActive(true);
 
 		commonTutorialHolder.gameObject.SetActive(false);
 		customTutorialHolder.gameObject.SetActive(false);
