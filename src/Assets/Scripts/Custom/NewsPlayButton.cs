@@ -96,8 +96,6 @@ public class NewsPlayButton : MonoBehaviour
     /// </summary>
     private void ShowLevelView()
     {
-        SoundManager.PlayButtonSound();
-
         GameModeManager.SaveGameMode(gameMode);
         LevelTypeSelector.SaveCurrentEasyMediumHardSelector(levelType);
 
