@@ -22,6 +22,10 @@ namespace Game.Tests
 
             string output = PlayerRun.Run("wait 0.5; key Escape; wait 0.5; show", null, Server);
             Assert.Contains("buttons: PassTheLine", output);
+
+            // closed while the game is paused (time scale zero)
+            output = PlayerRun.Run("wait 0.5; click PassTheLine; wait 1; click PlayButton; wait 0.3; click PauseButton; wait 0.5; click Close; wait 0.5; show", null, Server);
+            Assert.Contains("buttons: PauseResumeButton, PauseHomeButton, PauseSoundButton, PauseMusicButton, PauseVibrationButton, PopupCloseButton, PauseButton", output);
         }
 
         [Fact]

@@ -532,7 +532,7 @@ public class CrossPromotion : MonoBehaviour
 
 		while (timer < 1)
 		{
-			timer += Time.deltaTime / 0.3f;
+			timer += Time.unscaledDeltaTime / 0.3f;
 			bgInterstitialImage.color = Color.Lerp(bgColor, bgTargetColor, timer);
 
 			downloadInterstitialImage.color = Color.Lerp(downloadImageColor, downloadImageTargetColor, timer);
@@ -547,7 +547,7 @@ public class CrossPromotion : MonoBehaviour
 		float timer = 0;
 		while (timer < 1)
 		{
-			timer += Time.deltaTime / duration;
+			timer += Time.unscaledDeltaTime / duration;
 			gameObject.transform.localPosition = Vector3.Lerp(startPosition, position, timer);
 			yield return null;
 		}
