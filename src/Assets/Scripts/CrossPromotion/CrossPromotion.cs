@@ -98,7 +98,7 @@ public class CrossPromotion : MonoBehaviour
 		downloadInterstitialImage.texture = videoPlayer.texture;
 		videoPlayer.Play();
 
-		WWW impression = new WWW("http://cross.thecyravan.com/hits/house/" + this.bundleId + 
+		WWW impression = new WWW("https://cross.thecyravan.com/hits/house/" + this.bundleId + 
 			"/" + buildId);
 
 		StartCoroutine(ShowingInterstitialAd());
@@ -236,7 +236,7 @@ public class CrossPromotion : MonoBehaviour
 
 		if (image.error == null)
 		{
-			WWW impression = new WWW("http://cross.thecyravan.com/hits/house/" + this.bundleId + 
+			WWW impression = new WWW("https://cross.thecyravan.com/hits/house/" + this.bundleId + 
 				"/" + buildId);
 
 			downloadInterstitialImage.texture = image.texture;
@@ -363,7 +363,7 @@ public class CrossPromotion : MonoBehaviour
 	{
 		if (jsonString == string.Empty)
 		{
-			WWW json = new WWW("http://cross.thecyravan.com/api");
+			WWW json = new WWW("https://cross.thecyravan.com/api");
 			json.threadPriority = ThreadPriority.Low;
 			yield return json;
 
