@@ -15,13 +15,13 @@ public class GameInfo : MonoBehaviour
 		if (isInMoreGames)
 		{
 			WWW impression = new WWW(
-				"https://cross.thecyravan.com/hits/click/" + 
+				"https://cross.thecyravan.com/hits/click" + 
 				"/" + CrossPromotion.Instance.bundleId + "/" + bundleId);
 		}
 		else
 		{
 			WWW impression = new WWW(
-				"https://cross.thecyravan.com/hits/houseclick/" + 
+				"https://cross.thecyravan.com/hits/houseclick" + 
 				"/" + CrossPromotion.Instance.bundleId + "/" + bundleId);
 		}
 		if (appUrl == string.Empty)
