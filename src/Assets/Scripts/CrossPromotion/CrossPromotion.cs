@@ -85,7 +85,8 @@ public class CrossPromotion : MonoBehaviour
 
 	IEnumerator StreamVideo(string videoLink, string buildId)
 	{
-		videoPlayer = gameObject.AddComponent<VideoPlayer>();
+		if (videoPlayer == null)
+			videoPlayer = gameObject.AddComponent<VideoPlayer>();
 		videoPlayer.playOnAwake = false;
 		videoPlayer.source = VideoSource.Url;
 		videoPlayer.url = videoLink;
@@ -168,7 +169,7 @@ public class CrossPromotion : MonoBehaviour
 						downloadInterstitialImage.gameObject.GetComponent<GameInfo>().bundleId = buildId;
 
 						//start video ad if video link is not empty.
-						if (videoImageLink != string.Empty && videoImageLink != null && isToPlayVideoAd.Equals("true"))
+						if (videoImageLink != string.Empty && videoImageLink != null && isToPlayVideoAd == "true")
 						{
 							StartCoroutine(StreamVideo(videoImageLink, buildId));
 						}
@@ -210,7 +211,7 @@ public class CrossPromotion : MonoBehaviour
 					string order = shortedOrderList[i]["interstitialOrder"];
 					string iconLink = shortedOrderList[i]["iconImageLink"];
 
-					if (!IsAlreadyInstalled(buildId, urlScheme) && !iconLink.Equals(string.Empty))
+					if (!IsAlreadyInstalled(buildId, urlScheme) && !string.IsNullOrEmpty(iconLink))
 					{
 						CrossPromotionIcon.Instance.appUrl = GetUrl(shortedOrderList[i]);
 						StartCoroutine(DownloadAndShowIcon(iconLink, buildId));
@@ -282,7 +283,7 @@ public class CrossPromotion : MonoBehaviour
 
 	private IEnumerator DownloadMoreGames(List<JSONNode> shortedOrderList)
 	{
-		int length = moreGamesList.Count;
+		int length = Mathf.Min(moreGamesList.Count, shortedOrderList.Count);
 
 		for (int i = 0; i < length; i++)
 		{
@@ -373,10 +374,8 @@ public class CrossPromotion : MonoBehaviour
 
 				try
 				{
-					string tempJson = GetJSONStringFromResources();
-					if (tempJson != string.Empty 
-						&& tempJson != null 
-						&& string.Compare(jsonString, tempJson) != 0)
+					string tempJson = System.IO.File.Exists(GetPath() + "_MoreGames/games.json") ? GetJSONStringFromResources() : null;
+					if (string.Compare(jsonString, tempJson) != 0)
 					{
 						SetCurrentOrder(INTERSTITIAL_ORDER, 0);
 						Save("games.json", jsonString);
@@ -459,6 +458,7 @@ public class CrossPromotion : MonoBehaviour
 				Instance.videoPlayer.Stop();
 			}
 
+			isShowingInterstitial = false;
 			Instance.interstitialCanvas.SetActive(false);
 		}
 		else
