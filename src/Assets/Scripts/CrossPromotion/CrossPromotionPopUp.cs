@@ -100,11 +100,13 @@ public class CrossPromotionPopUp : MonoBehaviour {
 		PlayerPrefs.SetInt(KEY_THIRD_TIME_CP_ASKED, 1);
 	}
 
+#if UNITY_EDITOR
 	void Update(){
 		if(Input.GetKeyDown(KeyCode.C)){
 			ShowCPPopUp();
 		}
 	}
+#endif
 		
 	void ShowCPPopUp(){
 		if(IsTimeForFirst()){
