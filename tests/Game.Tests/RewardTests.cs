@@ -33,7 +33,9 @@ namespace Game.Tests
         [Fact]
         public void AWatchedVideoGivesTwentyFiveStars()
         {
-            string[] shows = Shows(PlayerRun.Run("wait 0.5; click WatchVideoButton; wait 1; show; click CurrencyCollectButton; wait 3; show"));
+            string output = PlayerRun.Run("wait 0.5; click WatchVideoButton; wait 1; show; click CurrencyCollectButton; wait 3; show");
+            string[] shows = Shows(output);
+            Assert.Contains("[Kochava] Video View {\"Scene\":\"Menu\"}", output);
             Assert.Contains("text: You won 25 stars", shows[1]);
             Assert.Contains("text: 25\n", shows[2]);
             Assert.Contains("VideoSuccessButton", shows[2]);

@@ -108,7 +108,7 @@ void OnGamePlay ()
 
 void SendThreeModePlayedInFirstSessionEvent ()
 {
-    if (SESSION_NUMBER == 1 && gameModeDictionary.Count >= 3) {
+    if (SESSION_NUMBER == 1 && gameModeDictionary.Count == 3 && gameModeDictionary [GameModeManager.GetCurrentGameModeName ()] == 1) {
         SendCustomEvent (CustomEventType.ThreeModesPlayedInFirstSession);
     }
 }
@@ -117,7 +117,7 @@ void OnVideoAdWatch ()
 {
     VIDEO_AD_COUNTER++;
 
-    if (SESSION_NUMBER == 1 && VIDEO_AD_COUNTER >= 3) {
+    if (SESSION_NUMBER == 1 && VIDEO_AD_COUNTER == 3) {
         SendCustomEvent (CustomEventType.ThreeVideoAdWatchedInFirstSession);
     }
 }
@@ -179,6 +179,8 @@ void OnWatchFreeVideo ()
 {
     CustomEvent customEvent = new CustomEvent (CustomEventType.VideoView);
     customEvent.Scene = Navigation.GetCurrentScene ();
+
+    SendCustomEvent (customEvent);
 }
 
 void OnCharacterPurchasedWithVideo (ItemInfo itemInfo)
