@@ -21,6 +21,18 @@ public class IAPStoreEvents: MonoBehaviour
 		}
 	}
 	 
+	void OnDestroy ()
+	{
+		StoreEvents.OnSoomlaStoreInitialized -= OnSoomlaStoreInitialized;
+		StoreEvents.OnItemPurchaseStarted -= OnItemPurchaseStarted;
+		StoreEvents.OnItemPurchased -= OnItemPurchased;
+		StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
+		StoreEvents.OnUnexpectedStoreError -= OnUnexpectedStoreError;
+		isRestoreTransactionInitialized = false;
+		StoreEvents.OnRestoreTransactionsStarted -= OnRestoreTransactionsStarted;
+		StoreEvents.OnRestoreTransactionsFinished -= OnRestoreTransactionsFinished;
+	}
+	 
 	public void InitializeRestoreTransactionEvents()
 	{
 		if(isRestoreTransactionInitialized == false){
