@@ -22,6 +22,7 @@ namespace UnityEngine
 
     public enum KeyCode { Escape, C }
     public enum TouchPhase { Began, Stationary, Ended }
+    public enum RuntimePlatform { Android, IPhonePlayer }
     public struct Touch
     {
         public int fingerId { get; set; }
@@ -84,6 +85,7 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0";
         public static string identifier => "com.program.game";
+        public static RuntimePlatform platform => RuntimePlatform.Android; // the player runs as an Android phone
         internal static bool quitRequested;
 
         public static void OpenURL(string url) => Console.WriteLine("[OpenURL] " + url);

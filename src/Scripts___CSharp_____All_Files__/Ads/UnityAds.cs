@@ -24,7 +24,7 @@ public class UnityAds : MonoBehaviour
     
     private void InitializeUnityAdsSdk ()
     {
-        Advertisement.Initialize (androidId , false);
+        Advertisement.Initialize (Application.platform == RuntimePlatform.IPhonePlayer ? iOSId : androidId , false);
     }
     
     public bool IsAvailableInterstitial ()
