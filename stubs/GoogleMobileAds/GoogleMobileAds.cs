@@ -26,6 +26,8 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs { }
 
+    public class AdFailedToLoadEventArgs : EventArgs { }
+
     public class BannerView
     {
         readonly string adUnitId;
@@ -61,6 +63,7 @@ namespace GoogleMobileAds.Api
         bool loaded, destroyed;
 
         public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad; // never raised: an ad loads at once
 
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 

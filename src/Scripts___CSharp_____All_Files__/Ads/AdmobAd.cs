@@ -9,6 +9,7 @@ public class AdmobAd : MonoBehaviour
 
     private BannerView bannerView;
     private InterstitialAd interstitial;
+    private bool isInterstitialLoadFailed = false;
     private RewardBasedVideoAd rewardBasedVideo;
 
     static bool isToRewardPlayer = false;
@@ -48,13 +49,20 @@ public class AdmobAd : MonoBehaviour
             return true;
         }
 
-        RequestInterstitial ();
+        // a load still pending is left to finish; a failed one is requested again
+        if (isInterstitialLoadFailed) {
+            interstitial.Destroy ();
+            RequestInterstitial ();
+            RegisterInterstitialEvents ();
+        }
         return false;
     }
 
     private void RequestInterstitial ()
     {
+        isInterstitialLoadFailed = false;
         interstitial = new InterstitialAd (GetPlatformBasedInterstitialId ());
+        interstitial.OnAdFailedToLoad += HandleOnInterstitialAdFailedToLoad;
         AdRequest request = new AdRequest.Builder ().Build ();
         interstitial.LoadAd (request);
     }
@@ -157,6 +165,11 @@ public class AdmobAd : MonoBehaviour
         RegisterInterstitialEvents ();
     }
 
+    private void HandleOnInterstitialAdFailedToLoad (object sender, AdFailedToLoadEventArgs args)
+    {
+        isInterstitialLoadFailed = true;
+    }
+
     void HandleOnRewardVideoClosed (object sender , System.EventArgs args)
     {
         if (isToRewardPlayer) {
@@ -183,16 +196,16 @@ public class AdmobAd : MonoBehaviour
     
     public string GetPlatformBasedBannerId ()
     {
-        return androidBannerId;
+        return Application.platform == RuntimePlatform.IPhonePlayer ? iOSBannerId : androidBannerId;
     }
     
     public string GetPlatformBasedInterstitialId ()
     {
-        return androidInterstitialId;
+        return Application.platform == RuntimePlatform.IPhonePlayer ? iOSInterstitialId : androidInterstitialId;
     }
     
     public string GetPlatformBasedRewardedId ()
     {
-        return androidRewardedId;
+        return Application.platform == RuntimePlatform.IPhonePlayer ? iOSRewardedId : androidRewardedId;
     }
 }
