@@ -7,6 +7,7 @@ namespace ThreeSixty {
 
 		public Transform rocketTransform;
 		private Transform _transform;
+		private Sequence s;
 
 		private void Awake() {
 			_transform = transform;
@@ -14,11 +15,15 @@ namespace ThreeSixty {
 
 		private void OnEnable() {
 			_transform.localScale = PV.V_1_1_1;
-			Sequence s = DOTween.Sequence();
+			s = DOTween.Sequence();
 			s.PrependInterval(10f);
 			s.Append(_transform.DOScale(PV.V_0_0, 0.3f).OnComplete(() => { 
-				gameObject.SetActive(false);
+				ThreeSixtyPointManager.Instance.DeactiveRocket(this);
 			}));
+		}
+
+		private void OnDisable() {
+			s.Kill();
 		}
 	}
 }
