@@ -26,6 +26,9 @@ namespace ThreeSixty {
 			if (GlobalData.isInGameOver || !GlobalData.isInGamePlay || isToDisableInput) {
 				return;
 			}
+			if (Input.GetMouseButtonUp(0)) {
+				isRotating = false;
+			}
 			foreach (Touch t in Input.touches) {
 				if (EventSystem.current.IsPointerOverGameObject(t.fingerId)) {
 					return;
