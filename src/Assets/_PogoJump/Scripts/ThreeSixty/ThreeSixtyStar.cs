@@ -9,6 +9,7 @@ namespace ThreeSixty
         public BoxCollider2D boxCollider2D;
 
         private Vector3 spriteRendererOriginalScale;
+        private Color spriteRendererOriginalColor;
 
         private Ease ease = Ease.OutCubic;
         private float tweenTime = 0.35f;
@@ -16,11 +17,13 @@ namespace ThreeSixty
         private void Awake()
         {
             spriteRendererOriginalScale = spriteRenderer.transform.localScale;
+            spriteRendererOriginalColor = spriteRenderer.color;
         }
 
         private void OnEnable()
         {
             spriteRenderer.transform.localScale = spriteRendererOriginalScale;
+            spriteRenderer.color = spriteRendererOriginalColor;
         }
 
         public void ShowEffect()
