@@ -139,8 +139,8 @@ public static class PogoJumpObjects
             DipDopPlatformView p = Platform("Spring" + (k + 1), prefabs, k == 0 || k == 3 ? DipDopPlatformType.Spike : DipDopPlatformType.Normal, k == 2 ? 3 : 1.5f);
             p.barObstacles = k == 2 ? new[] { BarAt(p, 1.1f, 0, 0.8f, Normal), BarAt(p, 2.6f, 0, 0.8f, Normal) }
                 : new[] { BarAt(p, 1.1f, 0, 0.8f, k == 1 ? Normal : Lower) };
-            LineAt(p, 0.35f, 0.2f);
-            if (k == 2) LineAt(p, 1.85f, 0.2f);
+            LineAt(p, 0.35f, 0.1f);
+            if (k == 2) LineAt(p, 1.85f, 0.1f);
             if (k >= 2) p.segmentBalls = new[] { BallAt(p, k == 2 ? 1.85f : 0.35f, 2) };
             p.stars = new[] { StarAt(p, 1.1f, 3.2f) };
             platforms[k] = p.gameObject;
