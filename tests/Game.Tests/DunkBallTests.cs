@@ -6,7 +6,7 @@ namespace Game.Tests
 {
     // DUNK BALL through the player. The flight is deterministic, the bar numbers are random: one tap flies the ball
     // into the right wall's third bar (its fourth in GRAVITY), five quick taps climb through the two upper-right pickup
-    // slots (three of the four slots hold a star at the start), a tap a second holds the ball's height. Level 1 has a
+    // slots (two of the four slots hold a star at the start), a tap a second holds the ball's height. Level 1 has a
     // target of 1 (one basket in Hard): one bar that does not kill brings the finish wall, so a level is replayed until
     // that happens.
     public class DunkBallTests
@@ -42,15 +42,18 @@ namespace Game.Tests
         [Fact]
         public void EndlessRoundEndsOnTheGameOverScreenWithItsScoreItsBestAndItsStarsBanked()
         {
+            // Two rounds: one whose stars sit off the climb may end on the first wall before it meets one.
             string[] shows = Shows(PlayerRun.Run("click DunkBall; wait 1; click PlayButton; wait 1; show; " + Climb + "wait 6; show; " +
+                                                 "click RestartButton; wait 1; " + Climb + "wait 6; show; " +
                                                  "click GameOverBackButton; wait 1; click MenuHomeButton; wait 1.5; show"));
             Assert.Matches(@"text: 0\r?\ntext: 0\r?\ntext: TAP TO JUMP\r?\ntext: AIM FOR THE LOWER HEALTH BLOCKS\r?\ntext: 4\r?\n", shows[1]);
             Assert.Contains("RestartButton", shows[2]);
             int score = Number(shows[2], @"text: (\d+)\r?\ntext: BEST \d+");
             Assert.Equal(score, Number(shows[2], @"text: BEST (\d+)"));
-            int stars = Number(shows[2], @"text: BEST \d+\r?\n(?:text: BEST SCORE\r?\n)?text: (\d+)");
+            const string roundStars = @"text: BEST \d+\r?\n(?:text: BEST SCORE\r?\n)?text: (\d+)";
+            int stars = Number(shows[2], roundStars) + Number(shows[3], roundStars);
             Assert.True(stars > 0);
-            Assert.Equal(stars, Number(shows[3], @"scene: Menu\r?\n(?:audio: .*\r?\n)?text: (\d+)"));
+            Assert.Equal(stars, Number(shows[4], @"scene: Menu\r?\n(?:audio: .*\r?\n)?text: (\d+)"));
             Assert.DoesNotContain("[Exception]", string.Concat(shows));
         }
 

@@ -79,7 +79,7 @@ public class DUnkBallPlatformController : MonoBehaviour
             }
             else
             {
-                if (currentStar > maxStar)
+                if (currentStar >= maxStar)
                 {
                     ball = ballPool.PoolFirstPrefab();
                 }
@@ -126,7 +126,7 @@ public class DUnkBallPlatformController : MonoBehaviour
         {
             leftPlatformView = platformInstance.GetComponent<DunkBallPlatformView>();
             SetColorsAndNumbers(leftPlatformView);
-            SetRocketMode(rightPlatformView);
+            SetRocketMode(leftPlatformView);
             platformInstance.transform.position = new Vector3(-2.5f, 0);
         }
 
