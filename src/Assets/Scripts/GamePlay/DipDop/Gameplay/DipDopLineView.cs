@@ -75,8 +75,11 @@ public class DipDopLineView : MonoBehaviour
         bar_middle.color = defaultColor;
         bar_down.color = defaultColor;
 
-        bar_up.DOColor(finalColor, hitColorLerpTime).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-        bar_middle.DOColor(finalColor, hitColorLerpTime).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-        bar_down.DOColor(finalColor, hitColorLerpTime).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        colorTween1.Kill();
+        colorTween2.Kill();
+        colorTween3.Kill();
+        colorTween1 = bar_up.DOColor(finalColor, hitColorLerpTime).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        colorTween2 = bar_middle.DOColor(finalColor, hitColorLerpTime).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
+        colorTween3 = bar_down.DOColor(finalColor, hitColorLerpTime).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
     }
 }
