@@ -86,6 +86,7 @@ public class LineVsBlocksSegmentView : MonoBehaviour
 
     void EnableRocketMode()
     {
+        rocketModeSequence.Kill(false);
         spriteRendererRocketMode.enabled = true;
         rocketModeSequence = DOTween.Sequence();
         rocketModeSequence.Append(spriteRendererRocketMode.DOColor(ColorManager.GetSequenceGamePlayElementColor(), 0.2f));

@@ -53,6 +53,7 @@ public class LineVsBlocksPlatformView : MonoBehaviour
         if (rocketMode != null && isRocketObjectActive)
         {
             LineVsBlocksPlatformManager.Instance.currentRocketMode--;
+            isRocketObjectActive = false;
         }
     }
 
