@@ -136,23 +136,23 @@ namespace ThreeSixty {
 		void RandomnessInForce() {
 			float x = transform.position.x;
 			float y = transform.position.y;
-			int xx = 0;
-			int yy = 0;
+			int forceX = 0;
+			int forceY = 0;
 			float val = Random.value;
 			if (x > 0 && y > 0) {
-				xx = -1;
-				yy = -1;
+				forceX = -1;
+				forceY = -1;
 			} else if (x > 0 && y < 0) {
-				xx = -1;
-				yy = 1;
+				forceX = -1;
+				forceY = 1;
 			} else if (x < 0 && y > 0) {
-				xx = 1;
-				yy = -1;
+				forceX = 1;
+				forceY = -1;
 			} else if (x < 0 && y < 0) {
-				xx = 1;
-				yy = 1;
+				forceX = 1;
+				forceY = 1;
 			}
-			rb.AddForce(new Vector2(xx, yy), ForceMode2D.Impulse);
+			rb.AddForce(new Vector2(forceX, forceY), ForceMode2D.Impulse);
 		}
 
 		private IEnumerator CheckObstacleHit() {
@@ -169,11 +169,11 @@ namespace ThreeSixty {
 				SoundManager.PlaySound(SoundManager.Instance.sound_complete_challenge);
 			}
 			if (triggerInfo.gameObject.layer == ThreeSixtyLayers.POINT) {
-				ThreeSixtyPoint p = triggerInfo.gameObject.GetComponent<ThreeSixtyPoint>();
-				if (p != null) {
-					int n = p.pointValue;
+				ThreeSixtyPoint point = triggerInfo.gameObject.GetComponent<ThreeSixtyPoint>();
+				if (point != null) {
+					int n = point.pointValue;
 					Add(n);
-					ThreeSixtyPointManager.Instance.DeactivePoint(p);
+					ThreeSixtyPointManager.Instance.DeactivePoint(point);
 					SoundManager.PlaySound(SoundManager.Instance.sound_point_collect);
 				}
 			}
@@ -182,24 +182,24 @@ namespace ThreeSixty {
 					isToCheckObstacleHit = true;
 					StartCoroutine(CheckObstacleHit());
 					if (LevelManager.IsInMediumLevel) {
-						ThreeSixtyBlinkObstacle box = triggerInfo.GetComponent<ThreeSixtyObstacleCollider>().threeSixtyBlinkObstacle;
-						if (box != null) {
-							if (box.isObstacleDead) {
+						ThreeSixtyBlinkObstacle blinkObstacle = triggerInfo.GetComponent<ThreeSixtyObstacleCollider>().threeSixtyBlinkObstacle;
+						if (blinkObstacle != null) {
+							if (blinkObstacle.isObstacleDead) {
 								ThreeSixtyCircleController.Instance.circleCollider.enabled = false;
 							}
 							else {
-								box.ResetBlink();
+								blinkObstacle.ResetBlink();
 							}
 						}
 					}
-					ThreeSixtyObstacle three = triggerInfo.GetComponent<ThreeSixtyObstacleCollider>().threeSixtyObstacle;
-					if (three != null) {
-						three.Reduce();
-						three.Animate();
-						ThreeSixtyObstacleManager.Instance.currentActiveBox = three.obstacleSet.obstacleBox;
-						ParticleEffect(three.obstacleSpriteRenderer.color);
+					ThreeSixtyObstacle obstacle = triggerInfo.GetComponent<ThreeSixtyObstacleCollider>().threeSixtyObstacle;
+					if (obstacle != null) {
+						obstacle.Reduce();
+						obstacle.Animate();
+						ThreeSixtyObstacleManager.Instance.currentActiveBox = obstacle.obstacleSet.obstacleBox;
+						ParticleEffect(obstacle.obstacleSpriteRenderer.color);
 						if (LevelManager.IsInHardLevel) {
-							if (three.colorIndex == ThreeSixtyManager.currentColorIndex) {
+							if (obstacle.colorIndex == ThreeSixtyManager.currentColorIndex) {
 								ThreeSixtyManager.SwitchToNextColor();
 								UpdatePlayerColor();
 							}
@@ -235,8 +235,8 @@ namespace ThreeSixty {
 			GameObject go = ThreeSixtyManager.Instance.particlePool.PoolFirstPrefab();
 			go.transform.position = transform.position;
 			go.transform.rotation = transform.rotation;
-			var psm = go.GetComponent<ParticleSystem>().main;
-			psm.startColor = color;
+			var mainModule = go.GetComponent<ParticleSystem>().main;
+			mainModule.startColor = color;
 			go.SetActive(true);
 			go.GetComponent<ParticleSystem>().Play();
 		}
