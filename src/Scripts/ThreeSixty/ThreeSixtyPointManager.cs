@@ -34,18 +34,18 @@ namespace ThreeSixty {
 				return;
 			}
 			if (IsToActiveCollectable()) {
-				GameObject tempGo = null;
+				GameObject collectable = null;
 				if (ThreeSixtyRocketManager.Instance.IsToShowRocketMode()) {
-					tempGo = rocketPool.PoolFirstPrefab();
+					collectable = rocketPool.PoolFirstPrefab();
 				}
 				else if (IsToActiveStar()) {
-					tempGo = starPool.PoolFirstPrefab();
+					collectable = starPool.PoolFirstPrefab();
 				}
 				else if (!LevelManager.IsInHardLevel && !LevelManager.IsInMediumLevel && !ThreeSixtyPlayer.Instance.isDead) {
-					tempGo = pointPool.PoolFirstPrefab();
+					collectable = pointPool.PoolFirstPrefab();
 				}
-				if (tempGo != null) {
-					ActivePoint(tempGo);
+				if (collectable != null) {
+					ActivePoint(collectable);
 				}
 			}
 		}
@@ -58,28 +58,28 @@ namespace ThreeSixty {
 			return currentStar < maxStar;
 		}
 
-		public void ActivePoint(GameObject g) {
+		public void ActivePoint(GameObject collectable) {
 			int index = Random.Range(0, activeCollectableList.Count);
 			Transform activeTransform = activeCollectableList[index];
-			g.transform.position = activeTransform.position;
-			ThreeSixtyPoint p = g.GetComponent<ThreeSixtyPoint>();
-			ThreeSixtyStar s = g.GetComponent<ThreeSixtyStar>();
-			ThreeSixtyRocket r = g.GetComponent<ThreeSixtyRocket>();
-			if (p != null) {
-				p.pointTransform = activeTransform;
-				p.pointSpriteRenderer.color = ColorManager.GetRandomGamePlayElementColor();
+			collectable.transform.position = activeTransform.position;
+			ThreeSixtyPoint point = collectable.GetComponent<ThreeSixtyPoint>();
+			ThreeSixtyStar star = collectable.GetComponent<ThreeSixtyStar>();
+			ThreeSixtyRocket rocket = collectable.GetComponent<ThreeSixtyRocket>();
+			if (point != null) {
+				point.pointTransform = activeTransform;
+				point.pointSpriteRenderer.color = ColorManager.GetRandomGamePlayElementColor();
 			}
-			else if (r != null) {
-				r.rocketTransform = activeTransform;
+			else if (rocket != null) {
+				rocket.rocketTransform = activeTransform;
 				ThreeSixtyRocketManager.Instance.currentRocketMode++;
 			}
-			else if (s != null) {
+			else if (star != null) {
 				currentStar++;
-				s.starTransform = activeTransform;
-				s.boxCollider2D.enabled = true;
+				star.starTransform = activeTransform;
+				star.boxCollider2D.enabled = true;
 			}
 			activeCollectableList.Remove(activeTransform);
-			g.SetActive(true);
+			collectable.SetActive(true);
 			currentCollectable++;
 		}
 

@@ -7,7 +7,7 @@ namespace ThreeSixty {
 
 		public Transform rocketTransform;
 		private Transform _transform;
-		private Sequence s;
+		private Sequence timeoutSequence;
 
 		private void Awake() {
 			_transform = transform;
@@ -15,15 +15,15 @@ namespace ThreeSixty {
 
 		private void OnEnable() {
 			_transform.localScale = PV.V_1_1_1;
-			s = DOTween.Sequence();
-			s.PrependInterval(10f);
-			s.Append(_transform.DOScale(PV.V_0_0, 0.3f).OnComplete(() => { 
+			timeoutSequence = DOTween.Sequence();
+			timeoutSequence.PrependInterval(10f);
+			timeoutSequence.Append(_transform.DOScale(PV.V_0_0, 0.3f).OnComplete(() => { 
 				ThreeSixtyPointManager.Instance.DeactiveRocket(this);
 			}));
 		}
 
 		private void OnDisable() {
-			s.Kill();
+			timeoutSequence.Kill();
 		}
 	}
 }
