@@ -15,7 +15,7 @@ namespace ThreeSixty
         private float duration;
         private bool coroutineStart;
         private IEnumerator flicker;
-        private float rands;
+        private float startDelay;
         public static int activeNowCount = 0;
         private bool isActive;
 
@@ -41,7 +41,7 @@ namespace ThreeSixty
             duration = 0.2f;
             obstacle.obstacleSpriteRenderer.color = fromColor;
             obstacle.obstacleSpriteRenderer.enabled = true;
-            rands = Random.Range(2, 6);
+            startDelay = Random.Range(2, 6);
             myColorTo = null;
             isObstacleDead = false;
         }
@@ -49,8 +49,8 @@ namespace ThreeSixty
         private void Update()
         {
             if (!ThreeSixtyPlayer.Instance.isPlayed) return;
-            rands -= Time.deltaTime * 4;
-            if (rands > 0) return;
+            startDelay -= Time.deltaTime * 4;
+            if (startDelay > 0) return;
             collisionInterval -= Time.deltaTime;
 
             if (!isActive && activeNowCount == ThreeSixtyPlayer.Instance.hitCount / scoreInterval)

@@ -36,12 +36,12 @@ namespace ThreeSixty
                 tempSet.gameObject.SetActive(false);
             }
 
-            Transform t;
-            if (LevelManager.IsInMediumLevel) t = blinkSet;
-            else t = obstacleSet[randIndex].transform;
+            Transform shownSet;
+            if (LevelManager.IsInMediumLevel) shownSet = blinkSet;
+            else shownSet = obstacleSet[randIndex].transform;
 
-            t.transform.localPosition = obstacleSetShownLocalPosition;
-            t.gameObject.SetActive(true);
+            shownSet.transform.localPosition = obstacleSetShownLocalPosition;
+            shownSet.gameObject.SetActive(true);
         }
 
         public void Change()
@@ -52,36 +52,36 @@ namespace ThreeSixty
 
             HideAll(isDone =>
             {
-                Transform t;
+                Transform shownSet;
                 if (GameManager.GamePlayType == GAMEPLAY_TYPE.LEVEL &&
                     ThreeSixtyLevelManager.isLevelTergetMet)
                 {
-                    t = levelFinishSet;
-                    t.gameObject.SetActive(true);
+                    shownSet = levelFinishSet;
+                    shownSet.gameObject.SetActive(true);
                     ThreeSixtyCircleController.Instance.circleCollider.enabled = false;
                 }
                 else if (LevelManager.IsInMediumLevel)
                 {
-                    t = blinkSet;
+                    shownSet = blinkSet;
                 }
                 else
                 {
-                    t = obstacleSet[randIndex].transform;
-                    t.gameObject.SetActive(true);
-                    t.GetComponent<ThreeSixtyObstacleSet>().SetValue();
+                    shownSet = obstacleSet[randIndex].transform;
+                    shownSet.gameObject.SetActive(true);
+                    shownSet.GetComponent<ThreeSixtyObstacleSet>().SetValue();
                 }
 
-                t.DOLocalMove(obstacleSetShownLocalPosition, 0.2f);
+                shownSet.DOLocalMove(obstacleSetShownLocalPosition, 0.2f);
             });
         }
 
-        private void HideAll(Action<bool> isHidden)
+        private void HideAll(Action<bool> onHidden)
         {
             if (GameManager.GamePlayType == GAMEPLAY_TYPE.LEVEL && LevelManager.IsInMediumLevel)
             {
                 if (!ThreeSixtyLevelManager.isLevelTergetMet)
                 {
-                    isHidden.Invoke(true);
+                    onHidden.Invoke(true);
                 }
                 else
                 {
@@ -89,7 +89,7 @@ namespace ThreeSixty
                         .OnComplete(() =>
                         {
                             blinkSet.gameObject.SetActive(false);
-                            isHidden.Invoke(true);
+                            onHidden.Invoke(true);
                         });
                 }
             }
@@ -106,7 +106,7 @@ namespace ThreeSixty
                             .OnComplete(() => { go.SetActive(false); }));
                 }
 
-                mySequence.OnComplete(() => { isHidden.Invoke(true); });
+                mySequence.OnComplete(() => { onHidden.Invoke(true); });
             }
         }
     }

@@ -54,18 +54,18 @@ namespace ThreeSixty
                 var rightColor = ColorManager.colorSwitchColors[ThreeSixtyManager.currentColorIndex];
                 for (var i2 = 0; i2 < noOfRightAns; i2++)
                 {
-                    var r = Random.Range(0, obstaclesList.Count);
-                    var o = obstaclesList[r];
-                    o.colorIndex = rightColorIndex;
-                    o.obstacleSpriteRenderer.color = rightColor;
-                    obstaclesList.RemoveAt(r);
+                    var randomIndex = Random.Range(0, obstaclesList.Count);
+                    var obstacle = obstaclesList[randomIndex];
+                    obstacle.colorIndex = rightColorIndex;
+                    obstacle.obstacleSpriteRenderer.color = rightColor;
+                    obstaclesList.RemoveAt(randomIndex);
                 }
 
                 for (var i2 = 0; i2 < obstaclesList.Count; i2++)
                 {
-                    var o = obstaclesList[i2];
-                    o.colorIndex = ColorManager.colorIndexOfColorSwitch;
-                    o.obstacleSpriteRenderer.color = ColorManager.GetSequenceColorForColorSwitchMode();
+                    var obstacle = obstaclesList[i2];
+                    obstacle.colorIndex = ColorManager.colorIndexOfColorSwitch;
+                    obstacle.obstacleSpriteRenderer.color = ColorManager.GetSequenceColorForColorSwitchMode();
                 }
             }
             else if (LevelManager.IsInMediumLevel)
@@ -88,30 +88,30 @@ namespace ThreeSixty
 
                 var lowerNumberedObstacle = GetTotalLowerNumberedObstacles();
                 int min = 1, max = ThreeSixtyPlayer.Instance.currentNoOfSegments / 2;
-                int r;
+                int randomIndex;
 
                 for (i = 0; i < lowerNumberedObstacle; i++)
                 {
-                    r = Random.Range(0, obstaclesList.Count);
-                    var rBlock = Random.Range(min, max);
-                    var o = obstaclesList[r];
-                    o.noOfSegmentsToDeduct = rBlock;
-                    o.obstacleText.text = rBlock.ToString();
-                    o.colorIndex = -9999;
-                    o.obstacleSpriteRenderer.color = ColorManager.GetSequenceGamePlayElementColor();
-                    obstaclesList.RemoveAt(r);
+                    randomIndex = Random.Range(0, obstaclesList.Count);
+                    var noOfSegmentsToDeduct = Random.Range(min, max);
+                    var obstacle = obstaclesList[randomIndex];
+                    obstacle.noOfSegmentsToDeduct = noOfSegmentsToDeduct;
+                    obstacle.obstacleText.text = noOfSegmentsToDeduct.ToString();
+                    obstacle.colorIndex = -9999;
+                    obstacle.obstacleSpriteRenderer.color = ColorManager.GetSequenceGamePlayElementColor();
+                    obstaclesList.RemoveAt(randomIndex);
                 }
 
                 min = ThreeSixtyPlayer.Instance.currentNoOfSegments;
                 max = ThreeSixtyPlayer.Instance.currentNoOfSegments + 3;
                 for (i = 0; i < obstaclesList.Count; i++)
                 {
-                    var rBlock = Random.Range(min, max);
-                    var o = obstaclesList[i];
-                    o.noOfSegmentsToDeduct = rBlock;
-                    o.obstacleText.text = rBlock.ToString();
-                    o.colorIndex = -9999;
-                    o.obstacleSpriteRenderer.color = ColorManager.GetSequenceGamePlayElementColor();
+                    var noOfSegmentsToDeduct = Random.Range(min, max);
+                    var obstacle = obstaclesList[i];
+                    obstacle.noOfSegmentsToDeduct = noOfSegmentsToDeduct;
+                    obstacle.obstacleText.text = noOfSegmentsToDeduct.ToString();
+                    obstacle.colorIndex = -9999;
+                    obstacle.obstacleSpriteRenderer.color = ColorManager.GetSequenceGamePlayElementColor();
                 }
             }
         }
