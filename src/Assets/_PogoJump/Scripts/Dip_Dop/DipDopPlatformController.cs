@@ -223,16 +223,16 @@ public class DipDopPlatformController : MonoBehaviour
         {
             if (barObstacleList.Count > 0)
             {
-                var obj = barObstacleList[Random.Range(0, barObstacleList.Count)];
+                var barObstacle = barObstacleList[Random.Range(0, barObstacleList.Count)];
                 int min = 1;
                 int max = currentNoOfSegments / 2;
 
                 if (max <= 0)
                     max = 1;
 
-                obj.noOfSegmentsToDeduct = Random.Range(min, max);
-                obj.noOfDeductedSegments.text = obj.noOfSegmentsToDeduct.ToString();
-                barObstacleList.Remove(obj);
+                barObstacle.noOfSegmentsToDeduct = Random.Range(min, max);
+                barObstacle.noOfDeductedSegments.text = barObstacle.noOfSegmentsToDeduct.ToString();
+                barObstacleList.Remove(barObstacle);
             }
         }
     }
@@ -241,7 +241,7 @@ public class DipDopPlatformController : MonoBehaviour
     {
         for (int i = 0; i < barObstacleList.Count; i++)
         {
-            var obj = barObstacleList[i];
+            var barObstacle = barObstacleList[i];
 
             int min = (int)(currentNoOfSegments * 1.5f);
             int max = currentNoOfSegments * 3;
@@ -251,8 +251,8 @@ public class DipDopPlatformController : MonoBehaviour
 
             int noOfSegmentsToDeduct = Random.Range(min, max);
 
-            obj.noOfSegmentsToDeduct = noOfSegmentsToDeduct;
-            obj.noOfDeductedSegments.text = obj.noOfSegmentsToDeduct.ToString();
+            barObstacle.noOfSegmentsToDeduct = noOfSegmentsToDeduct;
+            barObstacle.noOfDeductedSegments.text = barObstacle.noOfSegmentsToDeduct.ToString();
         }
     }
 
