@@ -36,7 +36,7 @@ public class DUnkBallPlatformController : MonoBehaviour
 
     public List<Transform> activeBallList = new List<Transform>();
 
-    List<DunkBallBarObstacle> circleObstacleList = new List<DunkBallBarObstacle>();
+    List<DunkBallBarObstacle> barObstacleList = new List<DunkBallBarObstacle>();
 
     void Awake()
     {
@@ -156,11 +156,11 @@ public class DUnkBallPlatformController : MonoBehaviour
     void SetColorsAndNumbers(DunkBallPlatformView platformView)
     {
         int noOfBarObstacle = platformView.barObstacles.Length;
-        circleObstacleList.Clear();
+        barObstacleList.Clear();
         for (int i = 0; i < noOfBarObstacle; i++)
         {
             platformView.barObstacles[i].gameObject.SetActive(true);
-            circleObstacleList.Add(platformView.barObstacles[i]);
+            barObstacleList.Add(platformView.barObstacles[i]);
 
             Color color = ColorManager.GetSequenceGamePlayElementColor();;
             for (int j = 0; j < platformView.barObstacles[i].spriteRenderers.Length; j++)
@@ -175,9 +175,9 @@ public class DUnkBallPlatformController : MonoBehaviour
         int noOfLowerSegments = NoOfLowerSegments();
         for (int i = 0; i < noOfLowerSegments; i++)
         {
-            if (circleObstacleList.Count > 0)
+            if (barObstacleList.Count > 0)
             {
-                DunkBallBarObstacle barObstacle = circleObstacleList[Random.Range(0, circleObstacleList.Count)];
+                DunkBallBarObstacle barObstacle = barObstacleList[Random.Range(0, barObstacleList.Count)];
                 int minValue = 1;
                 int maxValue = 6;
 
@@ -192,13 +192,13 @@ public class DUnkBallPlatformController : MonoBehaviour
 
                 barObstacle.noOfDeductedSegments[1].text = barObstacle.noOfSegmentsToDeduct.ToString();
 
-                circleObstacleList.Remove(barObstacle);
+                barObstacleList.Remove(barObstacle);
             }
         }
 
-        for (int i = 0; i < circleObstacleList.Count; i++)
+        for (int i = 0; i < barObstacleList.Count; i++)
         {
-            DunkBallBarObstacle barObstacle = circleObstacleList[i];
+            DunkBallBarObstacle barObstacle = barObstacleList[i];
             int minValue = noOfSegments;
             int maxValue = noOfSegments + 3;
 
