@@ -51,8 +51,7 @@ public class DUnkBallPlatformController : MonoBehaviour
         Color borderColor = borderColors[Random.Range(0, borderColors.Length)];
         for (int i = 0; i < borderSprites.Length; i++)
         {
-            SpriteRenderer spriteRenderer = borderSprites[i];
-            spriteRenderer.DOColor(borderColor, 0.2f);
+            borderSprites[i].DOColor(borderColor, 0.2f);
         }
 
         for (int i = 0; i < ballPositions.Length; i++)

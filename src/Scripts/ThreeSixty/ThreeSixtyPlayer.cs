@@ -171,8 +171,7 @@ namespace ThreeSixty {
 			if (triggerInfo.gameObject.layer == ThreeSixtyLayers.POINT) {
 				ThreeSixtyPoint point = triggerInfo.gameObject.GetComponent<ThreeSixtyPoint>();
 				if (point != null) {
-					int n = point.pointValue;
-					Add(n);
+					Add(point.pointValue);
 					ThreeSixtyPointManager.Instance.DeactivePoint(point);
 					SoundManager.PlaySound(SoundManager.Instance.sound_point_collect);
 				}

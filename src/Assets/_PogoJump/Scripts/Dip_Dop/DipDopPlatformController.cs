@@ -249,9 +249,7 @@ public class DipDopPlatformController : MonoBehaviour
             if (min <= 0)
                 min = 1;
 
-            int noOfSegmentsToDeduct = Random.Range(min, max);
-
-            barObstacle.noOfSegmentsToDeduct = noOfSegmentsToDeduct;
+            barObstacle.noOfSegmentsToDeduct = Random.Range(min, max);
             barObstacle.noOfDeductedSegments.text = barObstacle.noOfSegmentsToDeduct.ToString();
         }
     }
