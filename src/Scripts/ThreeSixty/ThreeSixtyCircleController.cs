@@ -57,7 +57,7 @@ namespace ThreeSixty {
 				return;
 			}
 			if (isRotating) {
-				if (((Vector2)mainCam.ScreenToWorldPoint(Input.mousePosition)).x > 0) {
+				if (mainCam.ScreenToWorldPoint(Input.mousePosition).x > 0) {
 					Rotate(1);
 				} else {
 					Rotate(-1);
