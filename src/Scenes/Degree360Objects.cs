@@ -1,4 +1,4 @@
-// BUMPY WHEEL's own objects in Scenes.Degree360 (../shared/notes/threesixty.md section E): the turning wheel with
+// BUMPY WHEEL's own objects in Scenes.Degree360: the turning wheel with
 // its four rims, each holding its obstacle boxes (inactive until ThreeSixtyManager.ActiveShape picks the rim), the
 // ball, the dead zone, the point, star, rocket and particle pools, and the managers with the level data.
 using ThreeSixty;
