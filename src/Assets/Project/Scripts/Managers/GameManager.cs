@@ -123,12 +123,12 @@ public class GameManager
     }
 
     // Revival video transaction related source
-    static Action lc = null;
+    static Action revivalCallback = null;
     public static void ShowRevivalVideo()
     {
-        if (lc == null)
-            lc = RevivalGamePlay;
-        AdExpert.ShowRewardVideo(lc);
+        if (revivalCallback == null)
+            revivalCallback = RevivalGamePlay;
+        AdExpert.ShowRewardVideo(revivalCallback);
     }
 
     /// <summary>
