@@ -73,18 +73,18 @@ public class Localize : MonoBehaviour
             kv[1] = info.GetValue(null).ToString();
             keyValuePair.Add(kv);
         }
-        string[][] array2 = new string[keyValuePair.Count][];
-        for (int i = 0; i < array2.Length; i++)
+        string[][] rows = new string[keyValuePair.Count][];
+        for (int i = 0; i < rows.Length; i++)
         {
-            array2[i] = keyValuePair[i];
+            rows[i] = keyValuePair[i];
         }
-        int length = array2.GetLength(0);
+        int length = rows.GetLength(0);
         string delimiter = ",";
 
         System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
         for (int index = 0; index < length; index++)
-            sb.AppendLine(string.Join(delimiter, array2[index]));
+            sb.AppendLine(string.Join(delimiter, rows[index]));
 
         string filePath = GetPath();
 
@@ -99,21 +99,21 @@ public class Localize : MonoBehaviour
         currentLanguageKeyPair.Clear();
         currentLanguage = languageKey;
         PlayerPrefs.SetString(KEY_CURRENT_LANGUAGE, currentLanguage);
-        string[] a = new string[GetAllText().Split(new string[] { "\r", "\n" }, System.StringSplitOptions.RemoveEmptyEntries).Length];
+        string[] lines = new string[GetAllText().Split(new string[] { "\r", "\n" }, System.StringSplitOptions.RemoveEmptyEntries).Length];
 
-        for (int i = 0; i < a.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            a[i] = GetAllText().Split(new string[] { "\r", "\n" }, System.StringSplitOptions.RemoveEmptyEntries)[i];
+            lines[i] = GetAllText().Split(new string[] { "\r", "\n" }, System.StringSplitOptions.RemoveEmptyEntries)[i];
         }
         
-        for (int i = 0; i < a.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            string b = a[i];
-            string[] c = b.Split(new char[] { ',' }, 2);
+            string line = lines[i];
+            string[] keyValue = line.Split(new char[] { ',' }, 2);
 
             try
             {
-                currentLanguageKeyPair.Add(c[0], c[1]);
+                currentLanguageKeyPair.Add(keyValue[0], keyValue[1]);
             }
             catch (System.IndexOutOfRangeException e)
             {
