@@ -105,7 +105,7 @@ public class DailyChallengeController : MonoBehaviour
         return false;
     }
 
-    public void SaveLastFreeSpinDateTime()
+    public void SaveLastDailyChallengeDateTime()
     {
         PlayerPrefs.SetString(KEY_LAST_DAILY_CHALLENGE_DATETIME, DateTime.Now.ToBinary().ToString());
     }
@@ -113,13 +113,13 @@ public class DailyChallengeController : MonoBehaviour
     private TimeSpan TimeSpanSinceLastDailyChallenge()
     {
         DateTime currentDateTime = DateTime.Now;
-        DateTime dateTimeDaily = GetLastFreeSpinDateTime();
+        DateTime dateTimeDaily = GetLastDailyChallengeDateTime();
         return currentDateTime - dateTimeDaily;
     }
 
     public void PlayDailyChallenge()
     {
-        SaveLastFreeSpinDateTime();
+        SaveLastDailyChallengeDateTime();
         GameMode gameMode = currentChallenge.mode;
         var sceneName = Navigation.GetCorrespondingScene(gameMode);
         Navigation.LoadScene(sceneName, 0f);
@@ -151,7 +151,7 @@ public class DailyChallengeController : MonoBehaviour
         GC.Collect();
     }
 
-    private DateTime GetLastFreeSpinDateTime()
+    private DateTime GetLastDailyChallengeDateTime()
     {
         if (PlayerPrefs.HasKey(KEY_LAST_DAILY_CHALLENGE_DATETIME))
         {
