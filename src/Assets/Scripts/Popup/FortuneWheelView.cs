@@ -136,7 +136,7 @@ public class FortuneWheelView : MonoBehaviour
 
     private DateTime GetLastFreeSpinDateTime()
     {
-        long temp = Convert.ToInt64(PlayerPrefs.GetString(KEY_LAST_FREE_SPIN_DATETIME));
-        return DateTime.FromBinary(temp);
+        long binaryDateTime = Convert.ToInt64(PlayerPrefs.GetString(KEY_LAST_FREE_SPIN_DATETIME));
+        return DateTime.FromBinary(binaryDateTime);
     }
 }

@@ -50,7 +50,7 @@ public class DailyChallengeController : MonoBehaviour
         PlayerPrefs.SetInt(KEY_LAST_LEVEL_COMPLETED, flag);
     }
 
-    private void OnSceneLoaded(Scene scene, LoadSceneMode arg1)
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         if(isInDailyChallenge && Navigation.IsInGameScene())
         {
@@ -155,8 +155,8 @@ public class DailyChallengeController : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(KEY_LAST_DAILY_CHALLENGE_DATETIME))
         {
-            long temp = Convert.ToInt64(PlayerPrefs.GetString(KEY_LAST_DAILY_CHALLENGE_DATETIME));
-            DateTime dateTime = DateTime.FromBinary(temp);
+            long binaryDateTime = Convert.ToInt64(PlayerPrefs.GetString(KEY_LAST_DAILY_CHALLENGE_DATETIME));
+            DateTime dateTime = DateTime.FromBinary(binaryDateTime);
             return dateTime;
         }
         else
