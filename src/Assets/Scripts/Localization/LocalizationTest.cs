@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 public class LocalizationTest : MonoBehaviour {
     public Text text;
-    private string s;
+    private string allTexts;
     void Start() {
-        s =
+        allTexts =
             Localize.GetTextValue("achievement") + "\n" +
             Localize.GetTextValue("aim_for_the_lower_health") + "\n" +
             Localize.GetTextValue("back") + "\n" +
@@ -68,6 +68,6 @@ public class LocalizationTest : MonoBehaviour {
             Localize.GetTextValue("yes") + "\n" +
             Localize.GetTextValue("you_won");
 
-        text.text = s;
+        text.text = allTexts;
     }
 }

@@ -32,21 +32,21 @@ public class CurrencyGainAnim : MonoBehaviour
 
     private void SetInitialPosition()
     {
-        Transform starPos;
+        Transform star;
         for (int i = 0; i < starTransformsLength; i++)
         {
-            starPos = starTransforms[i];
+            star = starTransforms[i];
 
             sequences[i].Kill();
 
-            starPos.position = initialPositions[i];
-            starPos.localScale = PV.V_1_1_1;
+            star.position = initialPositions[i];
+            star.localScale = PV.V_1_1_1;
 
-            Color color = starPos.GetComponent<Image>().color;
+            Color color = star.GetComponent<Image>().color;
             color.a = 1f;
-            starPos.GetComponent<Image>().color = color;
+            star.GetComponent<Image>().color = color;
 
-            starPos.gameObject.SetActive(true);
+            star.gameObject.SetActive(true);
         }
 
         StopAllCoroutines();

@@ -63,7 +63,7 @@ public class GiftPopup : MonoBehaviour
         }
     }
 
-    private void SetAppropriateArtWork(int n) // different logic for different case
+    private void SetAppropriateArtWork(int giftDay) // different logic for different case
     {
         for (int i = 0; i < giftBoxs.Length; i++)
         {
@@ -74,7 +74,7 @@ public class GiftPopup : MonoBehaviour
             giftBoxs[i].giftBoxDayText.text = Localize.GetTextValue(Localize.GetMemberName(() => Messages.day)) + (i + 1).ToString();
         }
 
-        for (int i = 0; i < n - 1; i++)
+        for (int i = 0; i < giftDay - 1; i++)
         {
             giftBoxs[i].giftDoneImage.gameObject.SetActive(true);
             giftBoxs[i].giftBoxBgImage.color = bgImagePreviousColor;
@@ -82,9 +82,9 @@ public class GiftPopup : MonoBehaviour
             giftBoxs[i].giftBoxStarIcon.sprite = starDeactiveSprite;
         }
 
-        giftBoxs[n - 1].giftBoxBgImage.color = bgImageCurrentColor;
-        giftBoxs[n - 1].giftBoxDayText.text = Localize.GetTextValue(Localize.GetMemberName(() => Messages.today));
-        giftBoxs[n - 1].PlayTween();
+        giftBoxs[giftDay - 1].giftBoxBgImage.color = bgImageCurrentColor;
+        giftBoxs[giftDay - 1].giftBoxDayText.text = Localize.GetTextValue(Localize.GetMemberName(() => Messages.today));
+        giftBoxs[giftDay - 1].PlayTween();
     }
 
     public void SetText(string title, string description) // assign texts in popup
