@@ -18,12 +18,12 @@ public class CustomTutorial : MonoBehaviour
 	public Text tapHere2;
 	public Text rightRotate;
 
-	private Tween tween1;
-	private Tween tween2;
-	private Tween tween3;
-	private Tween tween4;
-	private Tween tween5;
-	private Tween tween6;
+	private Tween leftSpriteTween;
+	private Tween rightSpriteTween;
+	private Tween tapHere1Tween;
+	private Tween tapHere2Tween;
+	private Tween leftRotateTween;
+	private Tween rightRotateTween;
 
 	void OnEnable ()
 	{
@@ -32,21 +32,21 @@ public class CustomTutorial : MonoBehaviour
 
 	void OnDisable()
 	{
-		tween1.Kill();
-		tween2.Kill();
-		tween3.Kill();
-		tween4.Kill();
-		tween5.Kill();
-		tween6.Kill();
+		leftSpriteTween.Kill();
+		rightSpriteTween.Kill();
+		tapHere1Tween.Kill();
+		tapHere2Tween.Kill();
+		leftRotateTween.Kill();
+		rightRotateTween.Kill();
 	}
 
 	void SetArtWork()
 	{
-		tween1 = leftSprite.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
-		tween2 = rightSprite.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
-		tween3= tapHere1.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
-		tween4 = tapHere2.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
-		tween5 = leftRotate.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
-		tween6 = rightRotate.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
+		leftSpriteTween = leftSprite.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
+		rightSpriteTween = rightSprite.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
+		tapHere1Tween= tapHere1.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
+		tapHere2Tween = tapHere2.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
+		leftRotateTween = leftRotate.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
+		rightRotateTween = rightRotate.DOFade(endValue, duration).SetDelay(0.1f).SetLoops(-1, loopType);
 	}
 }
