@@ -126,8 +126,7 @@ public class Localize : MonoBehaviour
 
     public static string GetTextWithVariableKey(string key)
     {
-        string keyValue = key;
-        return currentLanguageKeyPair[keyValue];
+        return currentLanguageKeyPair[key];
     }
 
         

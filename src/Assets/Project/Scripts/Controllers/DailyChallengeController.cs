@@ -36,8 +36,7 @@ public class DailyChallengeController : MonoBehaviour
 
     public bool IsChallengeCompleted()
     {
-        int flag = PlayerPrefs.GetInt(KEY_LAST_LEVEL_COMPLETED);
-        return flag == 1;
+        return PlayerPrefs.GetInt(KEY_LAST_LEVEL_COMPLETED) == 1;
     }
 
     public void SetChallengeCompleted(bool complete)
@@ -156,8 +155,7 @@ public class DailyChallengeController : MonoBehaviour
         if (PlayerPrefs.HasKey(KEY_LAST_DAILY_CHALLENGE_DATETIME))
         {
             long binaryDateTime = Convert.ToInt64(PlayerPrefs.GetString(KEY_LAST_DAILY_CHALLENGE_DATETIME));
-            DateTime dateTime = DateTime.FromBinary(binaryDateTime);
-            return dateTime;
+            return DateTime.FromBinary(binaryDateTime);
         }
         else
         {
