@@ -140,7 +140,7 @@ public class Notification : MonoBehaviour
                 break;
             case NotificationType.Currency:
                 currentNotificationType = NotificationType.Currency;
-                currencyAmount = 25;
+                currencyAmount = VideoCurrencyOffer.VIDEO_AD_CURRENCY;
 
 
                 Instance.rubyGiftPopup.SetText(messageTitle, messageText);
@@ -151,7 +151,7 @@ public class Notification : MonoBehaviour
                 break;
             case NotificationType.DailyChallenge:
                 currentNotificationType = NotificationType.DailyChallenge;
-                currencyAmount = 50;
+                currencyAmount = DailyChallengeController.DAILY_CHALLENGE_SUCCESS_CURRENCY;
 
 
                 Instance.rubyGiftPopup.SetText(messageTitle, messageText);
