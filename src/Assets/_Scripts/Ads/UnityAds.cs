@@ -29,9 +29,7 @@ public class UnityAds : MonoBehaviour
     
     public bool IsAvailableInterstitial ()
     {
-        bool isReady = Advertisement.IsReady (placementId_interstitialImage);
-
-        return isReady;
+        return Advertisement.IsReady (placementId_interstitialImage);
     }
     
     public void ShowInterstitial ()
@@ -41,8 +39,7 @@ public class UnityAds : MonoBehaviour
     
     public bool IsAvailableRewardVideo ()
     {
-        bool isReady = Advertisement.IsReady (placementId_rewardedVideo);
-        return isReady;
+        return Advertisement.IsReady (placementId_rewardedVideo);
     }
     
     public void ShowRewardVideo (Action<bool> _rewardedVideoCallback = null)
