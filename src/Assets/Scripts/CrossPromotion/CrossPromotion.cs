@@ -230,9 +230,8 @@ public class CrossPromotion : MonoBehaviour
 
 	private IEnumerator DownloadAndShowInterstitial(string imageUrl, string buildId)
 	{
-		WWW www = new WWW(imageUrl);
-		www.threadPriority = ThreadPriority.Low;
-		WWW image = www;
+		WWW image = new WWW(imageUrl);
+		image.threadPriority = ThreadPriority.Low;
 		yield return image;
 
 		if (image.error == null)
@@ -247,9 +246,8 @@ public class CrossPromotion : MonoBehaviour
 
 	private IEnumerator DownloadAndShowIcon(string imageUrl, string buildId)
 	{
-		WWW www = new WWW(imageUrl);
-		www.threadPriority = ThreadPriority.Low;
-		WWW image = www;
+		WWW image = new WWW(imageUrl);
+		image.threadPriority = ThreadPriority.Low;
 		yield return image;
 
 		if (image.error == null)
@@ -287,9 +285,8 @@ public class CrossPromotion : MonoBehaviour
 
 		for (int i = 0; i < length; i++)
 		{
-			WWW www = new WWW(shortedOrderList[i] [i !=0 ? "thumbnailImageLink" : "featuredImageLink"]);
-			www.threadPriority = ThreadPriority.Low;
-			WWW image = www;
+			WWW image = new WWW(shortedOrderList[i] [i !=0 ? "thumbnailImageLink" : "featuredImageLink"]);
+			image.threadPriority = ThreadPriority.Low;
 			yield return image;
 
 			if (image.error == null)
