@@ -38,55 +38,55 @@ public class AdManager : MonoBehaviour
 	public static bool IsAvailableInterstitial ()
 	{
 		AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.RequestingAdFromAppLovin));
-		bool appLovinAvailable = instance.appLovinAds.IsAvailableInterstitial ();
+		bool isAvailable = instance.appLovinAds.IsAvailableInterstitial ();
         
-        if (!appLovinAvailable)
+        if (!isAvailable)
         {
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.AppLovinAdNotAvailable));
 			AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.RequestingAdFromUnityAds));
-            appLovinAvailable = instance.unityAds.IsAvailableInterstitial ();
+            isAvailable = instance.unityAds.IsAvailableInterstitial ();
         }
 
-        if (!appLovinAvailable)
+        if (!isAvailable)
         {
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.UnityAdNotAvailable));
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.RequestingAdFromAdMob));
-            appLovinAvailable = instance.admobAd.IsAvailableInterstitial ();
+            isAvailable = instance.admobAd.IsAvailableInterstitial ();
         }
 
-        if (!appLovinAvailable)
+        if (!isAvailable)
         {
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.AdMobAdNotAvailable));
         }
 
-        return appLovinAvailable;
+        return isAvailable;
 	}
 
 	public static bool IsAvailableRewardVideo ()
 	{
 		AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.RequestingAdFromAppLovin));
-		bool appLovinAvailable = instance.appLovinAds.IsAvailableRewardVideo ();
+		bool isAvailable = instance.appLovinAds.IsAvailableRewardVideo ();
 		
-        if (!appLovinAvailable)
+        if (!isAvailable)
         {
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.AppLovinAdNotAvailable));
 			AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.RequestingAdFromUnityAds));
-            appLovinAvailable = instance.unityAds.IsAvailableRewardVideo ();
+            isAvailable = instance.unityAds.IsAvailableRewardVideo ();
         }
 
-        if (!appLovinAvailable)
+        if (!isAvailable)
         {
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.UnityAdNotAvailable));
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.RequestingAdFromAdMob));
-            appLovinAvailable = instance.admobAd.IsAvailableRewardVideo ();
+            isAvailable = instance.admobAd.IsAvailableRewardVideo ();
         }
         
-        if (!appLovinAvailable)
+        if (!isAvailable)
         {
             AnalyticsService.SendCustomEvent (new CustomEvent (CustomEventType.AdMobAdNotAvailable));
         }
 
-		return appLovinAvailable;
+		return isAvailable;
 	}
 
 	public static void ShowInterstitial ()
