@@ -301,39 +301,39 @@ void SendLevelDurationEvents()
     else if (GameManager.GamePlayType == GAMEPLAY_TYPE.LEVEL)
         keyPrefix = Stats.GetKeyForLevelBasedDataSavingAndAnalytics(LevelManager.CurrentLevelInfo);
 
-    if (timeSpent <= 10)
+    if (timeSpent <= Timer.TIME_10_SECONDS)
     {
         SendDurationEvent(keyPrefix, CustomEventType.PlayedLevelLessThan_10_Seconds);
     }
-    else if (timeSpent <= 30)
+    else if (timeSpent <= Timer.TIME_30_SECONDS)
     {
         SendDurationEvent(keyPrefix, CustomEventType.PlayedLevelLessThan_30_Seconds);
     }
-    else if (timeSpent <= 45)
+    else if (timeSpent <= Timer.TIME_45_SECONDS)
     {
         SendDurationEvent(keyPrefix, CustomEventType.PlayedLevelLessThan_45_Seconds);
     }
-    else if (timeSpent >= 60 && timeSpent < 5 * 60)
+    else if (timeSpent >= Timer.TIME_1_MINUTE && timeSpent < Timer.TIME_5_MINUTE)
 	{
 		SendDurationEvent (keyPrefix, CustomEventType.PlayedLevelMoreThan_1_Minute);
 	}
-	else if (timeSpent >= 5 * 60 && timeSpent < 10 * 60)
+	else if (timeSpent >= Timer.TIME_5_MINUTE && timeSpent < Timer.TIME_10_MINUTE)
 	{                
 		SendDurationEvent (keyPrefix, CustomEventType.PlayedLevelMoreThan_5_Minute);
 	}
-	else if (timeSpent >= 10 * 60 && timeSpent < 15 * 60)
+	else if (timeSpent >= Timer.TIME_10_MINUTE && timeSpent < Timer.TIME_15_MINUTE)
 	{
 		SendDurationEvent (keyPrefix, CustomEventType.PlayedLevelMoreThan_10_Minute);
 	}
-	else if (timeSpent >= 15 * 60 && timeSpent < 30 * 60)
+	else if (timeSpent >= Timer.TIME_15_MINUTE && timeSpent < Timer.TIME_30_MINUTE)
 	{                
 		SendDurationEvent (keyPrefix, CustomEventType.PlayedLevelMoreThan_15_Minute);
 	}
-	else if (timeSpent >= 30 * 60 && timeSpent < 60 * 60)
+	else if (timeSpent >= Timer.TIME_30_MINUTE && timeSpent < Timer.TIME_60_MINUTE)
 	{
 		SendDurationEvent (keyPrefix, CustomEventType.PlayedLevelMoreThan_30_Minute);
 	}
-	else if (timeSpent >= 60 * 60)
+	else if (timeSpent >= Timer.TIME_60_MINUTE)
 	{
 		SendDurationEvent (keyPrefix, CustomEventType.PlayedLevelMoreThan_60_Minute);
 	}
@@ -345,27 +345,27 @@ void SendModeDurationEvents()
 
     string gameModeName = GameModeManager.GetCurrentGameModeName();
 
-    if (timeSpentInMode >= 60 && timeSpentInMode < 5 * 60)
+    if (timeSpentInMode >= Timer.TIME_1_MINUTE && timeSpentInMode < Timer.TIME_5_MINUTE)
 	{
         SendDurationEvent(gameModeName, CustomEventType.PlayedGameModeMoreThan_1_Minute);
 	}
-	else if (timeSpentInMode >= 5 * 60 && timeSpentInMode < 10 * 60)
+	else if (timeSpentInMode >= Timer.TIME_5_MINUTE && timeSpentInMode < Timer.TIME_10_MINUTE)
 	{
         SendDurationEvent(gameModeName, CustomEventType.PlayedGameModeMoreThan_5_Minute);
 	}
-	else if (timeSpentInMode >= 10 * 60 && timeSpentInMode < 15 * 60)
+	else if (timeSpentInMode >= Timer.TIME_10_MINUTE && timeSpentInMode < Timer.TIME_15_MINUTE)
 	{
         SendDurationEvent(gameModeName, CustomEventType.PlayedGameModeMoreThan_10_Minute);
 	}
-	else if (timeSpentInMode >= 15 * 60 && timeSpentInMode < 30 * 60)
+	else if (timeSpentInMode >= Timer.TIME_15_MINUTE && timeSpentInMode < Timer.TIME_30_MINUTE)
 	{
         SendDurationEvent(gameModeName, CustomEventType.PlayedGameModeMoreThan_15_Minute);
 	}
-	else if (timeSpentInMode >= 30 * 60 && timeSpentInMode < 60 * 60)
+	else if (timeSpentInMode >= Timer.TIME_30_MINUTE && timeSpentInMode < Timer.TIME_60_MINUTE)
 	{
         SendDurationEvent(gameModeName, CustomEventType.PlayedGameModeMoreThan_30_Minute);
 	}
-	else if (timeSpentInMode >= 60 * 60)
+	else if (timeSpentInMode >= Timer.TIME_60_MINUTE)
 	{
         SendDurationEvent(gameModeName, CustomEventType.PlayedGameModeMoreThan_60_Minute);
 	}
@@ -508,13 +508,13 @@ void SendFirstSessionGamePlayTimeEvents ()
     if (SESSION_NUMBER != 1)
         return;
 
-    if ((int) Timer.CurrentSessionTime == 60) {
+    if ((int) Timer.CurrentSessionTime == Timer.TIME_1_MINUTE) {
         SendCustomEvent (CustomEventType.PlayedMoreThan_1_MinuteInFirstSession);
     }
-    else if ((int) Timer.CurrentSessionTime == 5 * 60) {
+    else if ((int) Timer.CurrentSessionTime == Timer.TIME_5_MINUTE) {
         SendCustomEvent (CustomEventType.PlayedMoreThan_5_MinuteInFirstSession);
     }
-    else if ((int) Timer.CurrentSessionTime == 10 * 60) {
+    else if ((int) Timer.CurrentSessionTime == Timer.TIME_10_MINUTE) {
         SendCustomEvent (CustomEventType.PlayedMoreThan_10_MinuteInFirstSession);
     }
 }
@@ -523,7 +523,7 @@ void SendTotalGamePlayTimeEvents ()
 {
     int totalPlayTime = (int) Timer.TotalGamePlayTime;
 
-    if (totalPlayTime == 60) {
+    if (totalPlayTime == Timer.TIME_1_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_1_Minute.ToString ()))
             return;
         else {
@@ -531,7 +531,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_1_Minute);
         }
     }
-    else if (totalPlayTime == 2 * 60) {
+    else if (totalPlayTime == Timer.TIME_2_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_2_Minute.ToString ()))
             return;
         else {
@@ -539,7 +539,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_2_Minute);
         }
     }
-    else if (totalPlayTime == 3 * 60) {
+    else if (totalPlayTime == Timer.TIME_3_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_3_Minute.ToString ()))
             return;
         else {
@@ -547,7 +547,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_3_Minute);
         }
     }
-    else if (totalPlayTime == 4 * 60) {
+    else if (totalPlayTime == Timer.TIME_4_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_4_Minute.ToString ()))
             return;
         else {
@@ -555,7 +555,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_4_Minute);
         }
     }
-    else if (totalPlayTime == 5 * 60) {
+    else if (totalPlayTime == Timer.TIME_5_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_5_Minute.ToString ()))
             return;
         else {
@@ -563,7 +563,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_5_Minute);
         }
     }
-    else if (totalPlayTime == 10 * 60) {
+    else if (totalPlayTime == Timer.TIME_10_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_10_Minute.ToString ()))
             return;
         else {
@@ -571,7 +571,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_10_Minute);
         }
     }
-    else if (totalPlayTime == 15 * 60) {
+    else if (totalPlayTime == Timer.TIME_15_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_15_Minute.ToString ()))
             return;
         else {
@@ -579,7 +579,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_15_Minute);
         }
     }
-    else if (totalPlayTime == 30 * 60) {
+    else if (totalPlayTime == Timer.TIME_30_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_30_Minute.ToString ()))
             return;
         else {
@@ -587,7 +587,7 @@ void SendTotalGamePlayTimeEvents ()
             SendCustomEvent (CustomEventType.TotalGamePlayTimeMoreThan_30_Minute);
         }
     }
-    else if (totalPlayTime == 60 * 60) {
+    else if (totalPlayTime == Timer.TIME_60_MINUTE) {
         if (PlayerPrefs.HasKey (CustomEventType.TotalGamePlayTimeMoreThan_60_Minute.ToString ()))
             return;
         else {
