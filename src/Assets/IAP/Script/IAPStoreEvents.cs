@@ -55,7 +55,7 @@ public class IAPStoreEvents: MonoBehaviour
 		}
 	}
 	 
-	private void OnItemPurchased(PurchasableVirtualItem pv, string s) {
+	private void OnItemPurchased(PurchasableVirtualItem pv, string payload) {
 
 		Notification.HideProgressBar ();
 

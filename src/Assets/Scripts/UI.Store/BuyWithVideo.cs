@@ -56,7 +56,7 @@ public class BuyWithVideo : MonoBehaviour
 	{
 	}
 
-	void OnItemPurchased_Soomla(Soomla.Store.PurchasableVirtualItem pvi, string s)
+	void OnItemPurchased_Soomla(Soomla.Store.PurchasableVirtualItem pvi, string payload)
 	{
 		_ShowAppopriateButtonSet();
 	}

@@ -59,7 +59,7 @@ public class PurchaseManager : MonoBehaviour
         StoreEvents.OnItemPurchased += OnItemPurchased;
     }
 
-    private void OnItemPurchased(PurchasableVirtualItem arg1, string arg2)
+    private void OnItemPurchased(PurchasableVirtualItem pvi, string payload)
     {
     }
 
