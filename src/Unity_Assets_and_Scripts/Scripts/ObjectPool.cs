@@ -23,15 +23,15 @@ public class ObjectPool
     static T Create<T>(GameObject prefab, Transform parent, List<T> list)
     {
         // Create a new Object
-        GameObject temp = UnityEngine.Object.Instantiate(prefab, parent);
-        temp.name = prefab.name;
-        temp.SetActive(false);
+        GameObject clone = UnityEngine.Object.Instantiate(prefab, parent);
+        clone.name = prefab.name;
+        clone.SetActive(false);
 
         // add the object to the list
-        T variable = temp.GetComponent<T>();
-        list.Add(variable);
+        T component = clone.GetComponent<T>();
+        list.Add(component);
 
-        return variable;
+        return component;
     }
 
     public static T GetObject<T>(GameObject prefab, Transform parent, List<T> list)
@@ -58,14 +58,14 @@ public class ObjectPool
 
     static GameObject Create(GameObject prefab, Transform parent, List<GameObject> list)
     {
-        GameObject temp = GameObject.Instantiate(prefab);
-        temp.name = prefab.name;
-        temp.transform.SetParent(parent);
-        temp.SetActive(false);
+        GameObject clone = GameObject.Instantiate(prefab);
+        clone.name = prefab.name;
+        clone.transform.SetParent(parent);
+        clone.SetActive(false);
 
-        list.Add(temp);
+        list.Add(clone);
 
-        return temp;
+        return clone;
     }
 
     public static GameObject GetObject(GameObject prefab, Transform parent, List<GameObject> list)

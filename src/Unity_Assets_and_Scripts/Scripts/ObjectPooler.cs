@@ -62,14 +62,14 @@ public class ObjectPooler : MonoBehaviour
 
     GameObject Create(GameObject prefab)
     {
-        GameObject temp = GameObject.Instantiate(prefab);
-        temp.name = prefab.name;
-        temp.transform.parent = parent;
-        temp.SetActive(false);
+        GameObject clone = GameObject.Instantiate(prefab);
+        clone.name = prefab.name;
+        clone.transform.parent = parent;
+        clone.SetActive(false);
 
-        list.Add(temp);
+        list.Add(clone);
 
-        return temp;
+        return clone;
     }
 
     public void DestroyObject(GameObject obj)
