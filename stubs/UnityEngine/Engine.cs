@@ -426,9 +426,9 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform.childList)
             {
-                GameObject cc = CloneTree(child.gameObject, map);
-                cc.transformComponent.parentRef = go.transformComponent;
-                go.transformComponent.childList.Add(cc.transformComponent);
+                GameObject childClone = CloneTree(child.gameObject, map);
+                childClone.transformComponent.parentRef = go.transformComponent;
+                go.transformComponent.childList.Add(childClone.transformComponent);
             }
             return go;
         }
@@ -488,14 +488,14 @@ namespace UnityEngine
             if (t.IsSerializable || IsEngineType(t))
             {
                 object copy = t.IsValueType ? v : Activator.CreateInstance(t, true);
-                if (t.IsValueType) copy = RuntimeHelpersCopy(v);
+                if (t.IsValueType) copy = MemberwiseCopy(v);
                 CopyFields(v, copy, map, false);
                 return copy;
             }
             return engine ? v : null;
         }
 
-        static object RuntimeHelpersCopy(object boxed) => typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(boxed, null);
+        static object MemberwiseCopy(object boxed) => typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(boxed, null);
 
         static bool HasReferences(Type t) =>
             t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(f => !f.FieldType.IsPrimitive && !f.FieldType.IsEnum && (!f.FieldType.IsValueType || HasReferences(f.FieldType)));
