@@ -80,8 +80,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        internal static string dataPath_ = Path.Combine(Path.GetTempPath(), "program-player");
-        public static string persistentDataPath => dataPath_;
+        internal static string persistentDataFolder = Path.Combine(Path.GetTempPath(), "program-player");
+        public static string persistentDataPath => persistentDataFolder;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0";
         public static string identifier => "com.program.game";
@@ -261,7 +261,7 @@ namespace UnityEngine
         public static void SetBuildList(IEnumerable<(string name, Action build)> scenes) => Engine.buildList = scenes.ToList();
         public static void SetDataPath(string path)
         {
-            Application.dataPath_ = path;
+            Application.persistentDataFolder = path;
             PlayerPrefs.Reload();
         }
         public static void Start(int scene = 0) => Engine.LoadNow(scene);
