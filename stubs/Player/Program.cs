@@ -34,9 +34,9 @@ static class Program
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
-            string[] p = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (p[0] == "quit") break;
-            try { Run(p); }
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words[0] == "quit") break;
+            try { Run(words); }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Console.WriteLine("? " + e.Message);
@@ -46,36 +46,36 @@ static class Program
         return 0;
     }
 
-    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
-    static Vector2 At(string[] p, int i) => p.Length > i + 1 ? new Vector2(F(p[i]), F(p[i + 1])) : Centre;
+    static float ParseFloat(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static Vector2 At(string[] words, int i) => words.Length > i + 1 ? new Vector2(ParseFloat(words[i]), ParseFloat(words[i + 1])) : Centre;
 
-    static void Run(string[] p)
+    static void Run(string[] words)
     {
-        switch (p[0])
+        switch (words[0])
         {
             case "show": Show(); break;
-            case "wait": EngineHost.Run(F(p[1])); break;
-            case "click": Click(string.Join(" ", p.Skip(1))); break;
+            case "wait": EngineHost.Run(ParseFloat(words[1])); break;
+            case "click": Click(string.Join(" ", words.Skip(1))); break;
             case "tap":
-                EngineHost.PointerDown(At(p, 1));
+                EngineHost.PointerDown(At(words, 1));
                 EngineHost.Frame();
-                EngineHost.PointerUp(At(p, 1));
+                EngineHost.PointerUp(At(words, 1));
                 EngineHost.Frame();
                 break;
             case "hold":
-                EngineHost.PointerDown(At(p, 2));
-                EngineHost.Run(F(p[1]));
-                EngineHost.PointerUp(At(p, 2));
+                EngineHost.PointerDown(At(words, 2));
+                EngineHost.Run(ParseFloat(words[1]));
+                EngineHost.PointerUp(At(words, 2));
                 EngineHost.Frame();
                 break;
             case "key":
-                var key = (KeyCode)Enum.Parse(typeof(KeyCode), p[1], true);
+                var key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
                 EngineHost.KeyDown(key);
                 EngineHost.Frame();
                 EngineHost.KeyUp(key);
                 EngineHost.Frame();
                 break;
-            default: Console.WriteLine("? unknown command " + p[0]); break;
+            default: Console.WriteLine("? unknown command " + words[0]); break;
         }
     }
 
